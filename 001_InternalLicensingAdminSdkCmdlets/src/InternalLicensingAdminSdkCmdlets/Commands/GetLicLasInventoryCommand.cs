@@ -1,0 +1,15 @@
+using System.Management.Automation;
+using Obrotro.Licensing.Admin.Base;
+using Obrotro.Licensing.Admin.Cmdlets;
+using Obrotro.Licensing.Admin.Cmdlets.Base;
+using Obrotro.Licensing.Admin.SDK;
+
+namespace Obrotro.Licensing.Admin.SDK.Commands
+{
+    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.PowerShell", "PS1101:AllCmdletsShouldAcceptPipelineInput", Justification = "Needed")]
+    [OutputType(typeof(WSLLasInventory))]
+    [Cmdlet(VerbsCommon.Get, "LicLasInventory")]
+    public class GetLicLasInventoryCommand : GetLasInventoryCmdlet
+    {
+    }
+}

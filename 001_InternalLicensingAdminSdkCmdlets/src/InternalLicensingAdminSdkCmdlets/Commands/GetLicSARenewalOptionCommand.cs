@@ -1,0 +1,14 @@
+using System.Management.Automation;
+using Obrotro.Licensing.Admin.Cmdlets;
+using Obrotro.Licensing.Admin.SDK;
+
+namespace Obrotro.Licensing.Admin.SDK.Commands
+{
+    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.PowerShell", "PS1101:AllCmdletsShouldAcceptPipelineInput", Justification = "Needed")]
+    [OutputType(typeof(WSLSARenewalOption))]
+    [Cmdlet(VerbsCommon.Get, "LicSARenewalOptions")]
+    public class GetLicSARenewalOptionCommand : GetLicSARenewalOption
+    {
+        
+    }
+}

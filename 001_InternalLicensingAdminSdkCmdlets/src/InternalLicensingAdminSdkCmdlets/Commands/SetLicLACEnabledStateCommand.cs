@@ -1,0 +1,16 @@
+using System.Management.Automation;
+using Obrotro.Licensing.Admin.Base;
+using Obrotro.Licensing.Admin.Cmdlets;
+using Obrotro.Licensing.Admin.Cmdlets.Base;
+using Obrotro.Licensing.Admin.SDK;
+
+namespace Obrotro.Licensing.Admin.SDK.Commands
+{
+    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.PowerShell", "PS1101:AllCmdletsShouldAcceptPipelineInput", Justification = "No pipeline input appropriate")]
+    [OutputType(typeof(void))]
+    [Cmdlet(VerbsCommon.Set, "LicLACEnabledState")]
+    public class SetLicLACEnabledStateCommand : SetLACEnabledStateCmdlet
+    {
+  
+    }
+}

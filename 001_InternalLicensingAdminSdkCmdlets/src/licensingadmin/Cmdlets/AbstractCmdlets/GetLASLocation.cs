@@ -1,0 +1,52 @@
+using System.Management.Automation;
+using System.Globalization;
+using Obrotro.Licensing.Admin.Base;
+using Obrotro.Licensing.Admin.Cmdlets.Base;
+
+namespace Obrotro.Licensing.Admin.Cmdlets
+{
+    public abstract class GetLocationCmdlet : BaseCmdlet
+    {
+        [Parameter(Mandatory = false, Position = 0)]
+        public string LicenseServerAddress { set; get; }
+
+        [Parameter(Mandatory = false, Position = 1)]
+        public int LicenseServerPort { set; get; }
+
+        [Parameter(Mandatory = false, Position = 2)]
+        [ValidateLength(2, 3)]
+        public string AddressType { set; get; }
+
+        protected override ReturnRecord ProcessRecordInternal()
+        {
+            VerboseWriter("Get-LicLocation: Entry");
+
+            string result = null;
+
+            if (string.IsNullOrEmpty(LicenseServerAddress))
+                LicenseServerAddress = "localhost";
+
+            if (0 == LicenseServerPort)
+                LicenseServerPort = 27000;
+
+            if (string.IsNullOrEmpty(AddressType))
+                AddressType = "WSL";
+
+            var records = Sdklogic.GetLocation(LicenseServerAddress, LicenseServerPort, AddressType.ToUpper(), out result); 
+
+            if (records == SDK.LicensingAdminStatus.Success)
+            {
+                WriteObject(result);
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicLocation: location is {0}", result));
+            }
+            else
+            {
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicLocation: Failed {0}", records));
+
+            }
+
+            return ReturnRecord.CreateRecord(records);
+
+        }
+    }
+}

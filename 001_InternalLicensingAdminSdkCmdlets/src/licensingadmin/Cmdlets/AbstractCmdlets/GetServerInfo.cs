@@ -1,0 +1,42 @@
+using System.Management.Automation;
+using System.Globalization;
+using Obrotro.Licensing.Admin.Base;
+using Obrotro.Licensing.Admin.Cmdlets.Base;
+
+using System;
+
+namespace Obrotro.Licensing.Admin.Cmdlets
+{
+    public abstract class GetServerInfoCmdlet : BaseCmdlet
+    {
+        [Parameter(Mandatory = true, Position = 0, ValueFromPipeline = true)]
+        public string AdminAddress { get; set; }
+
+        protected override ReturnRecord ProcessRecordInternal()
+        {
+            VerboseWriter("Get-LicServerInfo: Entry");
+
+            try
+            {
+                SDK.WSLServerInfo result;
+                var records = Sdklogic.GetServerInfo(AdminAddress, out result);
+
+                if (records == SDK.LicensingAdminStatus.Success)
+                {
+                    WriteObject(result);
+                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicServerInfo: WSL Version {0},  LS Version {1}",
+                                 result.WSLVersion, result.LSVersion));
+                }
+                else
+                {
+                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicServerInfo: Failed {0}", records));
+                }
+                return ReturnRecord.CreateRecord(records);
+            }
+            catch (ArgumentException)
+            {
+                return ReturnRecord.CreateRecord(SDK.LicensingAdminStatus.CommunicationError);
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Management.Automation;
+using System.Globalization;
+using Obrotro.Licensing.Admin.Base;
+using Obrotro.Licensing.Admin.Cmdlets.Base;
+
+using System.Collections.Generic;
+
+namespace Obrotro.Licensing.Admin.Cmdlets
+{
+    public abstract class GetServiceAddedCapabilityCmdlet : BaseCmdlet
+    {
+        [Parameter(Mandatory = true, Position = 0, ValueFromPipeline = true)]
+        public string AdminAddress { get; set; }
+
+        protected override ReturnRecord ProcessRecordInternal()
+        {
+            VerboseWriter("Get-LicServiceAddedCapability: Entry");
+
+            try
+            {
+                List<string> addedCapabilities;
+                var records = Sdklogic.GetServiceAddedCapability(AdminAddress, out addedCapabilities);
+
+                if (records == SDK.LicensingAdminStatus.Success)
+                {
+                    foreach (var addedCapability in addedCapabilities)
+                    {
+                        WriteObject(addedCapability);
+                    }
+                }
+                else
+                {
+                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicServiceAddedCapability: Failed {0}", records));
+                }
+                return ReturnRecord.CreateRecord(records);
+            }
+            catch (ArgumentException)
+            {
+                return ReturnRecord.CreateRecord(SDK.LicensingAdminStatus.CommunicationError);
+            }
+        }
+    }
+}
