@@ -80,7 +80,7 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                         Account = Account,
                         AccountSid = accountSid,
                         Group = Group.IsPresent,
-                        Permissions = ReadOnly.IsPresent ? PermissionLevel.Readonly : PermissionLevel.Full
+                        Permissions = ReadOnly.IsPresent ? PermissionLevel.ReadOnly : PermissionLevel.Full
                     };
                     WriteObject(wslUserObj);
                     VerboseWriter("New-LicAdministrator: Success");

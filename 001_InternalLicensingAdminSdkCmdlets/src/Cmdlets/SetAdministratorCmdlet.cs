@@ -108,7 +108,7 @@ namespace Obrotro.Licensing.Admin.Cmdlets
 
             if (sdkStatus == LicensingAdminStatus.Success)
             {
-                var wslUser = new WSLUser() { Account = Account, AccountSid = AccountSid, Group = Group.IsPresent, Permissions = ReadOnly.IsPresent ? PermissionLevel.Readonly : PermissionLevel.Full };
+                var wslUser = new WSLUser() { Account = Account, AccountSid = AccountSid, Group = Group.IsPresent, Permissions = ReadOnly.IsPresent ? PermissionLevel.ReadOnly : PermissionLevel.Full };
                 WriteObject(wslUser);
                 VerboseWriter(String.Format(CultureInfo.InvariantCulture, "Set-LicAdministrator: User {0}", wslUser.Account));
             }

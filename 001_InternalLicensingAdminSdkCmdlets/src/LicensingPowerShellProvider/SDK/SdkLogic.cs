@@ -18,20 +18,20 @@ namespace Obrotro.Licensing.Admin.SDK
             {
                 wslAddress = null;
 
-                WSL.AddressType addressType = WSL.AddressType.LICENSE_SERVER;
+                WSL.AddressType addressType = WSL.AddressType.LS;
                 switch (type)
                 {
                     case "LS":
-                        addressType = WSL.AddressType.LICENSE_SERVER;
+                        addressType = WSL.AddressType.LS;
                         break;
                     case "VD":
-                        addressType = WSL.AddressType.VENDOR_DAEMON;
+                        addressType = WSL.AddressType.VD;
                         break;
                     case "LAC":
-                        addressType = WSL.AddressType.LOCAL_ACCESS_CARD;
+                        addressType = WSL.AddressType.LAC;
                         break;
                     case "WSL":
-                        addressType = WSL.AddressType.LICENSING_WEBSERVICE;
+                        addressType = WSL.AddressType.WSL;
                         break;
                     default:
                         LocalTrace.Instance.TraceMsg("  Error: {0}", LicensingAdminStatus.InvalidType);
@@ -39,7 +39,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 }
 
                 WSL.STATUS wslStatus = WSL.WSLClient.getAddress(lsAddress, lsPort, addressType, out wslAddress);
-                if( wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if( wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -57,7 +57,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 try
                 {
                     WSL.STATUS wslStatus = WSL.WSLClient.getCertificate(wslAddress, out x509Cert);
-                    if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                    if (wslStatus == WSL.STATUS.OK)
                     {
                         var sha512 = new SHA512CryptoServiceProvider();
                         byte[] hash = sha512.ComputeHash(x509Cert.RawData);
@@ -87,7 +87,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 WSL.ServerInfo serverInfo = null;
                 try
                 {
-                    WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                    WSL.STATUS wslStatus = WSL.STATUS.OK;
 
                     // Get the effective permission
                     if (null == certHash)
@@ -112,11 +112,11 @@ namespace Obrotro.Licensing.Admin.SDK
                             wslStatus = WSL.WSLClient.getEffectivePermission(wslAddress, certHash, out serverInfo, userName, password);
                         }
                     }
-                    if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                    if (wslStatus == WSL.STATUS.OK)
                     {
                         permission = new WSLPermission();
-                        permission.Permissions = (serverInfo.UserPrivilege == WSL.PRIVILEGE.PRIVILEGE_ADMIN_RO ||
-                                                  serverInfo.UserPrivilege == WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP_RO) ?
+                        permission.Permissions = (serverInfo.UserPrivilege == WSL.PRIVILEGE.AdminReadonly ||
+                                                  serverInfo.UserPrivilege == WSL.PRIVILEGE.AdminGroupReadonly) ?
                                                   PermissionLevel.ReadOnly : PermissionLevel.Full;
                     }
                     else
@@ -142,11 +142,11 @@ namespace Obrotro.Licensing.Admin.SDK
                 WSL.ServerInfo wslServerInfo = null;
                 try
                 {
-                    WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                    WSL.STATUS wslStatus = WSL.STATUS.OK;
 
                     // Get the server info
                     wslStatus = WSL.WSLClient.getServerInfo(wslAddress, out wslServerInfo);
-                    if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                    if (wslStatus == WSL.STATUS.OK)
                     {
                         serverInfo = new WSLServerInfo();
                         serverInfo.WSLVersion = wslServerInfo.VersionWSL;
@@ -168,10 +168,10 @@ namespace Obrotro.Licensing.Admin.SDK
                             case WSL.LOCALE.LOCALE_JA:
                                 serverInfo.Locale = "ja";
                                 break;
-                            case WSL.LOCALE.LOCALE_ZH_CN:
+                            case WSL.LOCALE.LOCALE_ZHCN:
                                 serverInfo.Locale = "zh-CN";
                                 break;
-                            case WSL.LOCALE.LOCALE_ZH_TW:
+                            case WSL.LOCALE.LOCALE_ZHTW:
                                 serverInfo.Locale = "zh-TW";
                                 break;
                         }
@@ -181,15 +181,15 @@ namespace Obrotro.Licensing.Admin.SDK
                         serverInfo.UserDomain = wslServerInfo.UserDomain;
                         switch (wslServerInfo.UserPrivilege)
                         {
-                            case WSL.PRIVILEGE.PRIVILEGE_NONE:
+                            case WSL.PRIVILEGE.None:
                                 serverInfo.Permissions = PermissionLevel.None;
                                 break;
-                            case WSL.PRIVILEGE.PRIVILEGE_ADMIN_RO:
-                            case WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP_RO:
+                            case WSL.PRIVILEGE.AdminReadonly:
+                            case WSL.PRIVILEGE.AdminGroupReadonly:
                                 serverInfo.Permissions = PermissionLevel.ReadOnly;
                                 break;
-                            case WSL.PRIVILEGE.PRIVILEGE_ADMIN:
-                            case WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP:
+                            case WSL.PRIVILEGE.Admin:
+                            case WSL.PRIVILEGE.AdminGroup:
                                 serverInfo.Permissions = PermissionLevel.Full;
                                 break;
                             default:
@@ -219,11 +219,11 @@ namespace Obrotro.Licensing.Admin.SDK
                 List<String> wslServerAddedCapabilityList = null;
                 try
                 {
-                    WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                    WSL.STATUS wslStatus = WSL.STATUS.OK;
 
                     // Get the Capabilities added by the services
                     wslStatus = WSL.WSLClient.getServiceAddedCapability(wslAddress, out wslServerAddedCapabilityList);
-                    if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                    if (wslStatus == WSL.STATUS.OK)
                     {
                         WSLServerCapabilitiesToCmdletMap cmdletMap = new WSLServerCapabilitiesToCmdletMap();
                         foreach (var capability in wslServerAddedCapabilityList)
@@ -259,7 +259,7 @@ namespace Obrotro.Licensing.Admin.SDK
             using ( new ProfileTracer(GetType() + ".GetAdministrator") )
             {
                 WSL.User[] array = null;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
 
                 if (null == certHash)
                 {
@@ -283,7 +283,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.getUsers(wslAddress, certHash, out array, userName, password);
                     }
                 }
-                if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus == WSL.STATUS.OK)
                 {
                     userArray = new WSLUser[array.GetLength(0)];
 
@@ -294,10 +294,10 @@ namespace Obrotro.Licensing.Admin.SDK
                         {
                             userArray[i] = new WSLUser();
                             userArray[i].Account = user.Domain + "\\" + user.Name;
-                            userArray[i].Group = (user.Privilege == WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP
-                                || user.Privilege == WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP_RO);
-                            userArray[i].Permissions = (user.Privilege == WSL.PRIVILEGE.PRIVILEGE_ADMIN_RO
-                                || user.Privilege == WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP_RO ?
+                            userArray[i].Group = (user.Privilege == WSL.PRIVILEGE.AdminGroup
+                                || user.Privilege == WSL.PRIVILEGE.AdminGroupReadonly);
+                            userArray[i].Permissions = (user.Privilege == WSL.PRIVILEGE.AdminReadonly
+                                || user.Privilege == WSL.PRIVILEGE.AdminGroupReadonly ?
                                 PermissionLevel.ReadOnly : PermissionLevel.Full);
 
                             i++;
@@ -317,17 +317,17 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using ( new ProfileTracer(GetType() + ".NewAdministrator") )
             {
-                WSL.PRIVILEGE prv = WSL.PRIVILEGE.PRIVILEGE_NONE;
+                WSL.PRIVILEGE prv = WSL.PRIVILEGE.None;
                 if (group)
                 {
-                    prv = readOnly ? WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP_RO : WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP;
+                    prv = readOnly ? WSL.PRIVILEGE.AdminGroupReadonly : WSL.PRIVILEGE.AdminGroup;
                 }
                 else
                 {
-                    prv = readOnly ? WSL.PRIVILEGE.PRIVILEGE_ADMIN_RO : WSL.PRIVILEGE.PRIVILEGE_ADMIN;
+                    prv = readOnly ? WSL.PRIVILEGE.AdminReadonly : WSL.PRIVILEGE.Admin;
                 }
 
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 if (null == certHash)
                 {
                     if (null == userName && null == password)
@@ -350,7 +350,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.addUser(wslAddress, account, certHash, userName, password, prv);
                     }
                 }
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -362,17 +362,17 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using ( new ProfileTracer(GetType() + ".SetAdministrator") )
             {
-                WSL.PRIVILEGE prv = WSL.PRIVILEGE.PRIVILEGE_NONE;
+                WSL.PRIVILEGE prv = WSL.PRIVILEGE.None;
                 if (group)
                 {
-                    prv = readOnly ? WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP_RO : WSL.PRIVILEGE.PRIVILEGE_ADMINGROUP;
+                    prv = readOnly ? WSL.PRIVILEGE.AdminGroupReadonly : WSL.PRIVILEGE.AdminGroup;
                 }
                 else
                 {
-                    prv = readOnly ? WSL.PRIVILEGE.PRIVILEGE_ADMIN_RO : WSL.PRIVILEGE.PRIVILEGE_ADMIN;
+                    prv = readOnly ? WSL.PRIVILEGE.AdminReadonly : WSL.PRIVILEGE.Admin;
                 }
 
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 if (null == certHash)
                 {
                     if (null == userName && null == password)
@@ -395,7 +395,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.modifyUser(wslAddress, account, certHash, userName, password, prv);
                     }
                 }
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -407,7 +407,7 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using ( new ProfileTracer(GetType() + ".RemoveAdministrator") )
             {
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 if (null == certHash)
                 {
                     if (null == userName && null == password)
@@ -430,7 +430,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.removeUser(wslAddress, account, certHash, userName, password, false);
                     }
                 }
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -460,11 +460,11 @@ namespace Obrotro.Licensing.Admin.SDK
                     case "ZH":
                         if (locale.ToUpper() == "ZH-CN")
                         {
-                            curlocale = WSL.LOCALE.LOCALE_ZH_CN;
+                            curlocale = WSL.LOCALE.LOCALE_ZHCN;
                         }
                         else if (locale.ToUpper() == "ZH-TW")
                         {
-                            curlocale = WSL.LOCALE.LOCALE_ZH_TW;
+                            curlocale = WSL.LOCALE.LOCALE_ZHTW;
                         }
                         break;
                     default:
@@ -472,7 +472,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 }
                 LocalTrace.Instance.TraceMsg("Current Locale is {0}", curlocale);
                 WSL.AlertMessages messages = null;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS; 
+                WSL.STATUS wslStatus = WSL.STATUS.OK; 
                 WSL.AlertRequest aelrt = new WSL.AlertRequest();
                 aelrt.pem = pem;
                 aelrt.burnindate = SADate;
@@ -488,7 +488,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 {
                     wslStatus = WSL.WSLClient.getAlerts(wslAddress, aelrt, out messages, certHash);
                 }
-                if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus == WSL.STATUS.OK)
                 {
                     foreach (WSL.AlertMessages.Message msg in messages.AlertList)
                     {
@@ -528,18 +528,18 @@ namespace Obrotro.Licensing.Admin.SDK
                     case "ZH":
                         if (locale.ToUpper() == "ZH-CN")
                         {
-                            curlocale = WSL.LOCALE.LOCALE_ZH_CN;
+                            curlocale = WSL.LOCALE.LOCALE_ZHCN;
                         }
                         else if (locale.ToUpper() == "ZH-TW")
                         {
-                            curlocale = WSL.LOCALE.LOCALE_ZH_TW;
+                            curlocale = WSL.LOCALE.LOCALE_ZHTW;
                         }
                         break;
                     default:
                         break;
                 }
                 LocalTrace.Instance.TraceMsg("Current Locale is {0}", curlocale);
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS; 
+                WSL.STATUS wslStatus = WSL.STATUS.OK; 
                 // Get the inventory
                 if( null == certHash )
                 {
@@ -563,7 +563,7 @@ namespace Obrotro.Licensing.Admin.SDK
                             wslStatus = WSL.WSLClient.getInventory(wslAddress, out wslInventoryData, certHash, userName, password, checkSameSerialNumber, curlocale);
                         }
                 }
-                if( wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS )
+                if( wslStatus == WSL.STATUS.OK )
                 {
                     int i = 0;
                     licenseInventoryData = new WSLInventory[wslInventoryData.GetLength(0)];
@@ -588,7 +588,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 var curlocale = GetLocale(locale);
                 LocalTrace.Instance.TraceMsg($"Current Locale is {curlocale}");
                 var wslStatus = WSL.WSLClient.getLasInventory(address, out var wslInventoryData, certHash, credential?.UserName, credential?.Password, curlocale);
-                if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus == WSL.STATUS.OK)
                 {
                     var i = 0;
                     lasInventories = new WSLLasInventory[wslInventoryData.Count];
@@ -610,7 +610,7 @@ namespace Obrotro.Licensing.Admin.SDK
             using (new ProfileTracer(GetType() + ".GetLasInventory"))
             {
                 var wslStatus = WSL.WSLClient.removeLicLasActivation(address, uniqueId, pem, certHash, credential?.UserName, credential?.Password);
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -622,7 +622,7 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using ( new ProfileTracer(GetType() + ".ImportLicenseFile") )
             {
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS; 
+                WSL.STATUS wslStatus = WSL.STATUS.OK; 
                 if( null == certHash )
                 {
                     if (null == userName && null == password)
@@ -645,7 +645,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.importLicense(wslAddress, fileName, certHash, userName, password, overwrite);
                     }
                 }
-                if( wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if( wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -658,7 +658,7 @@ namespace Obrotro.Licensing.Admin.SDK
             using ( new ProfileTracer(GetType() + ".GetEntitlements") )
             {
                 WSL.SessionEntitlementList wslSessionEntitlementList;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS; 
+                WSL.STATUS wslStatus = WSL.STATUS.OK; 
                 if (null == certHash)
                 {
                     if (null == userName && null == password)
@@ -681,7 +681,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.listEntitlements(wslAddress, accessCode, out wslSessionEntitlementList, certHash, userName, password);
                     }
                 }
-                if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus == WSL.STATUS.OK)
                 {
                     entitlements = new WSLSessionEntitlementList(wslSessionEntitlementList);
                 }
@@ -699,7 +699,7 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using ( new ProfileTracer(GetType() + ".NewAllocation") )
             {
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS; 
+                WSL.STATUS wslStatus = WSL.STATUS.OK; 
                 if (null == certHash)
                 {
                     if (null == userName && null == password)
@@ -722,7 +722,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.allocateLicense(wslAddress, entitlementId, count, sessionId, certHash, userName, password);
                     }
                 }
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -737,7 +737,7 @@ namespace Obrotro.Licensing.Admin.SDK
             using (new ProfileTracer(GetType() + ".GetHistoricalUsageDetails"))
             {
                 WSL.HistoricalUsage historicalUsgData = null;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
 
                 WSL.HistoricalUsageRequest historicalReq = new WSL.HistoricalUsageRequest();
                 historicalReq.StartDate = startDate;
@@ -753,7 +753,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 {
                     wslStatus = WSL.WSLClient.getHistoricalUsage(wslAddress, historicalReq, out historicalUsgData, certHash);
                 }
-                if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus == WSL.STATUS.OK)
                 {
                     historicalusg = new WSLHistoricalUsage(historicalUsgData);
                 }
@@ -772,7 +772,7 @@ namespace Obrotro.Licensing.Admin.SDK
             {
                 WSL.UsageDetails[] wslUsageDetailData = null;
                 licenseUsageDetailData = null;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS; 
+                WSL.STATUS wslStatus = WSL.STATUS.OK; 
                 // Get the usage details
                 if( null == certHash )
                 {
@@ -782,7 +782,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 {
                     wslStatus = WSL.WSLClient.getLicenseUsageDetails(wslAddress, productEditionModel, out wslUsageDetailData, certHash);
                 }
-                if( wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS )
+                if( wslStatus == WSL.STATUS.OK )
                 {
                     int i = 0;
                     if (wslUsageDetailData != null)
@@ -808,7 +808,7 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using (new ProfileTracer(GetType() + ".GetLocalizedProductName"))
             {
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 WSL.LocalizedNames wslLocName = null;
                 wslLocalizedNames = null;
                 WSL.LOCALE curlocale = WSL.LOCALE.LOCALE_EN;
@@ -830,11 +830,11 @@ namespace Obrotro.Licensing.Admin.SDK
                    case "ZH":
                         if (locale.ToUpper() == "ZH-CN")
                         {
-                            curlocale = WSL.LOCALE.LOCALE_ZH_CN;
+                            curlocale = WSL.LOCALE.LOCALE_ZHCN;
                         }
                         else if (locale.ToUpper() == "ZH-TW")
                         {
-                            curlocale = WSL.LOCALE.LOCALE_ZH_TW;
+                            curlocale = WSL.LOCALE.LOCALE_ZHTW;
                         }
                         break;
                     default:
@@ -848,7 +848,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 {
                     wslStatus = WSL.WSLClient.getLicLocalizedNames(wslAddress, out wslLocName, certHash, curlocale);
                 }
-                if( wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS )
+                if( wslStatus == WSL.STATUS.OK )
                 {
                     wslLocalizedNames = new WSLLocalizedNames(wslLocName);
                 }
@@ -866,7 +866,7 @@ namespace Obrotro.Licensing.Admin.SDK
             {
                 WSL.ConfigUsageSample wslConfigUsageDetailData = null;
                 configUsage = null;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 // Get the config usage
                 if( null == certHash )
                 {
@@ -876,7 +876,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 {
                     wslStatus = WSL.WSLClient.getConfigUsageSample(wslAddress, out wslConfigUsageDetailData, certHash);
                 }
-                if( wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS )
+                if( wslStatus == WSL.STATUS.OK )
                 {
                     configUsage = new WSLConfigUsageSample(wslConfigUsageDetailData);
                 }
@@ -895,7 +895,7 @@ namespace Obrotro.Licensing.Admin.SDK
             {
                 WSL.CEIPOption wslConfigUsageDetailData = null;
                 ceipOption = null;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 // Get the CEIP option
                 if( null == certHash )
                 {
@@ -905,7 +905,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 {
                     wslStatus = WSL.WSLClient.getCEIPOption(wslAddress, out wslConfigUsageDetailData, certHash);
                 }
-                if( wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS )
+                if( wslStatus == WSL.STATUS.OK )
                 {
                     ceipOption = new WSLCEIPOption(wslConfigUsageDetailData);
                 }
@@ -922,7 +922,7 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using (new ProfileTracer(GetType() + ".SetConfigUsageSamples"))
             {
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 if (null == certHash)
                 {
                     if (null == userName && null == password)
@@ -945,7 +945,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.setConfigUsageSample(wslAddress, certHash, userName, password, enable, timeInterval, retentionPeriod);
                     }
                 }
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -957,19 +957,19 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using (new ProfileTracer(GetType() + ".SetConfigUsageSamples"))
             {
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
-                WSL.CEIPOptionLevel ceipOptionLevel = WSL.CEIPOptionLevel.NO_SUBMISSION;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
+                WSL.CEIPOptionLevel ceipOptionLevel = WSL.CEIPOptionLevel.CEIP_OPTION_NONE;
 
                 switch (ceipOption)
                 {
                     case "NONE":
-                        ceipOptionLevel = WSL.CEIPOptionLevel.NO_SUBMISSION;
+                        ceipOptionLevel = WSL.CEIPOptionLevel.CEIP_OPTION_NONE;
                         break;
                     case "UNIDENTIFIED":
-                        ceipOptionLevel = WSL.CEIPOptionLevel.ANONYMOUS_USAGE;
+                        ceipOptionLevel = WSL.CEIPOptionLevel.CEIP_OPTION_ANON;
                         break;
                     case "DIAGNOSTIC":
-                        ceipOptionLevel = WSL.CEIPOptionLevel.ANONYMOUS_USAGE_AND_MALFUNCTION;
+                        ceipOptionLevel = WSL.CEIPOptionLevel.CEIP_OPTION_DIAG;
                         break;
                     default:
                         LocalTrace.Instance.TraceMsg("  Error: {0}", LicensingAdminStatus.InvalidCEIPOption);
@@ -999,7 +999,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.setCEIPOption(wslAddress, certHash, userName, password, ceipOptionLevel);
                     }
                 }
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -1013,7 +1013,7 @@ namespace Obrotro.Licensing.Admin.SDK
             using ( new ProfileTracer(GetType() + ".Get_LicFulfilments") )
             {
                 wslFulfillments = null;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 WSL.Fulfillment[] wslLicFulfillments;
 
                 if (null == certHash)
@@ -1038,7 +1038,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.getLicFulfilments(wslAddress, out wslLicFulfillments, certHash, userName, password);
                     }
                 }
-                if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus == WSL.STATUS.OK)
                 {
                     int i = 0;
                     wslFulfillments = new WSLFulfillment[wslLicFulfillments.GetLength(0)];
@@ -1060,7 +1060,7 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using ( new ProfileTracer(GetType() + ".InstallLicRenewals") )
             {
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
                 if (null == certHash)
                 {
                     if (null == userName && null == password)
@@ -1083,7 +1083,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.installFulfillments(wslAddress, fulfillmentId, certHash, userName, password);
                     }
                 }
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -1095,20 +1095,20 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using (new ProfileTracer(GetType() + ".SetSARenewalOption"))
             {
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
-                WSL.SARenewalOptionLevel saRenewalOption = WSL.SARenewalOptionLevel.NOTIFY_ONLY;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
+                WSL.SARenewalOptionLevel saRenewalOption = WSL.SARenewalOptionLevel.SARENEWAL_OPTION_NOTIFY;
 
                 if (String.Compare("Install", option, true) == 0)
                 {
-                    saRenewalOption = WSL.SARenewalOptionLevel.AGGRESSIVE;
+                    saRenewalOption = WSL.SARenewalOptionLevel.SARENEWAL_OPTION_INSTALL;
                 }
                 else if (String.Compare("Notify", option, true) == 0)
                 {
-                    saRenewalOption = WSL.SARenewalOptionLevel.NOTIFY_ONLY;
+                    saRenewalOption = WSL.SARenewalOptionLevel.SARENEWAL_OPTION_NOTIFY;
                 }
                 else if (String.Compare("Manual", option, true) == 0)
                 {
-                    saRenewalOption = WSL.SARenewalOptionLevel.CONSERVATIVE;
+                    saRenewalOption = WSL.SARenewalOptionLevel.SARENEWAL_OPTION_MANUAL;
                 }
                 else
                 {
@@ -1138,7 +1138,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         wslStatus = WSL.WSLClient.setSARenewalOption(wslAddress, certHash, userName, password, saRenewalOption);
                     }
                 }
-                if (wslStatus != WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus != WSL.STATUS.OK)
                 {
                     LocalTrace.Instance.TraceMsg("  Error: {0}", wslStatus);
                 }
@@ -1152,7 +1152,7 @@ namespace Obrotro.Licensing.Admin.SDK
             {
                 WSL.SARenewalOption wslRenewalOption = null;
                 renewalOption = null;
-                WSL.STATUS wslStatus = WSL.STATUS.OBROTRO_LICENSING_SUCCESS;
+                WSL.STATUS wslStatus = WSL.STATUS.OK;
 
                 if (null == certHash)
                 {
@@ -1162,7 +1162,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 {
                     wslStatus = WSL.WSLClient.getSARenewalOption(wslAddress, out wslRenewalOption, certHash);
                 }
-                if (wslStatus == WSL.STATUS.OBROTRO_LICENSING_SUCCESS)
+                if (wslStatus == WSL.STATUS.OK)
                 {
                     renewalOption = new WSLSARenewalOption(wslRenewalOption);
                 }
@@ -1178,50 +1178,50 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             switch (status)
             {
-                case WSL.STATUS.OBROTRO_LICENSING_SUCCESS: return LicensingAdminStatus.Success;
-                case WSL.STATUS.OBROTRO_LICENSING_NOLICSERVER: return LicensingAdminStatus.ObrotroLicensingVendorOrServiceDown;
-                case WSL.STATUS.OBROTRO_LICENSING_LICSERVERBUSY: return LicensingAdminStatus.ObrotroLicensingVendorIsBusy;
-                case WSL.STATUS.OBROTRO_LICENSING_COMMUNICATIONERROR: return LicensingAdminStatus.CommunicationError;
-                case WSL.STATUS.OBROTRO_LICENSING_SERVER_INCOMPATIBLE: return LicensingAdminStatus.LSVersionIncompatible;
-                case WSL.STATUS.OBROTRO_LICENSING_AUTHORIZATIONFAILED: return LicensingAdminStatus.AuthorizationFailed;
-                case WSL.STATUS.OBROTRO_LICENSING_LACNOTFOUND: return LicensingAdminStatus.LACNotFound;
-                case WSL.STATUS.OBROTRO_LICENSING_LACNOTSUPPORTED: return LicensingAdminStatus.LACNotSupported;
-                case WSL.STATUS.OBROTRO_LICENSING_WEBKEYNOTSUPPORTED: return LicensingAdminStatus.WebkeyNotSupported;
-                case WSL.STATUS.OBROTRO_LICENSING_NOTAUTHORIZED: return LicensingAdminStatus.UserNotAuthorized;
-                case WSL.STATUS.OBROTRO_LICENSING_USERNOTFOUND: return LicensingAdminStatus.UserNotFound;
-                case WSL.STATUS.OBROTRO_LICENSING_USEREXISTS: return LicensingAdminStatus.UserExists;
-                case WSL.STATUS.OBROTRO_LICENSING_FILEEXISTS: return LicensingAdminStatus.FileAlreadyExists;
-                case WSL.STATUS.OBROTRO_LICENSING_NOWRITEPERMISSION: return LicensingAdminStatus.NoWriteAccess;
-                case WSL.STATUS.OBROTRO_LICENSING_LIC_CAN_NOT_WRITE: return LicensingAdminStatus.LicenseWriteFailed;
+                case WSL.STATUS.OK: return LicensingAdminStatus.Success;
+                case WSL.STATUS.LICENSE_SERVER_DOWN: return LicensingAdminStatus.ObrotroLicensingVendorOrServiceDown;
+                case WSL.STATUS.LICENSE_SERVER_BUSY: return LicensingAdminStatus.ObrotroLicensingVendorIsBusy;
+                case WSL.STATUS.CONNECTION_FAILED: return LicensingAdminStatus.CommunicationError;
+                case WSL.STATUS.LS_VERSION_INCOMPATIBLE: return LicensingAdminStatus.LSVersionIncompatible;
+                case WSL.STATUS.AUTHORIZATION_FAILED: return LicensingAdminStatus.AuthorizationFailed;
+                case WSL.STATUS.LAC_NOT_FOUND: return LicensingAdminStatus.LACNotFound;
+                case WSL.STATUS.LAC_NOT_SUPPORTED: return LicensingAdminStatus.LACNotSupported;
+                case WSL.STATUS.WEBKEY_NOT_SUPPORTED: return LicensingAdminStatus.WebkeyNotSupported;
+                case WSL.STATUS.USER_NOT_AUTHORIZED: return LicensingAdminStatus.UserNotAuthorized;
+                case WSL.STATUS.USER_NOT_FOUND: return LicensingAdminStatus.UserNotFound;
+                case WSL.STATUS.USER_EXIST: return LicensingAdminStatus.UserExists;
+                case WSL.STATUS.FILE_ALREADY_EXISTS: return LicensingAdminStatus.FileAlreadyExists;
+                case WSL.STATUS.NO_WRITE_ACCESS: return LicensingAdminStatus.NoWriteAccess;
+                case WSL.STATUS.LICENSE_WRITE_FAILED: return LicensingAdminStatus.LicenseWriteFailed;
                 
-                case WSL.STATUS.OBROTRO_LICENSING_FILENOTFOUND: return LicensingAdminStatus.FileNotFound;
-                case WSL.STATUS.OBROTRO_LICENSING_INVALID_LICFILE: return LicensingAdminStatus.InvalidLicenseFile;
-                case WSL.STATUS.OBROTRO_LICENSING_SESSION_EXPIRED: return LicensingAdminStatus.SessionExpired;
-                case WSL.STATUS.OBROTRO_LICENSING_INVALID_SESSION: return LicensingAdminStatus.InvalidSession;
-                case WSL.STATUS.OBROTRO_LICENSING_CONNECTION_FAILED: return LicensingAdminStatus.ObrotroConnectionFailed;
-                case WSL.STATUS.OBROTRO_LICENSING_INVALID_CERTIFICATE: return LicensingAdminStatus.InvalidCertificate;
-                case WSL.STATUS.OBROTRO_LICENSING_CERT_VERIFICATION_FAILED: return LicensingAdminStatus.CertificateVerificationFailed;
-                case WSL.STATUS.OBROTRO_LICENSING_NOENTITLEMENT: 
-                case WSL.STATUS.OBROTRO_LICENSING_NOSUBSCRIPTION: return LicensingAdminStatus.NoEntitlements ;
-                case WSL.STATUS.OBROTRO_LICENSING_INVENTORY_NOT_FOUND: return LicensingAdminStatus.NoInventory;
-                case WSL.STATUS.OBROTRO_LICENSING_INVALID_COUNT: return LicensingAdminStatus.InvalidCount;
-                case WSL.STATUS.OBROTRO_LICENSING_INVALID_SADATE_FORMAT: return LicensingAdminStatus.InvalidSADateFormat;
+                case WSL.STATUS.FILE_NOT_FOUND: return LicensingAdminStatus.FileNotFound;
+                case WSL.STATUS.INVALID_LICENSE_FILE: return LicensingAdminStatus.InvalidLicenseFile;
+                case WSL.STATUS.SESSION_EXPIRED: return LicensingAdminStatus.SessionExpired;
+                case WSL.STATUS.INVALID_SESSION: return LicensingAdminStatus.InvalidSession;
+                case WSL.STATUS.OBROTRO_CONNECTION_FAILED: return LicensingAdminStatus.ObrotroConnectionFailed;
+                case WSL.STATUS.INVALID_CERTIFICATE: return LicensingAdminStatus.InvalidCertificate;
+                case WSL.STATUS.CERTIFICATE_VERIFICATION_FAILED: return LicensingAdminStatus.CertificateVerificationFailed;
+                case WSL.STATUS.NO_ENTITLEMENTS: 
+                case WSL.STATUS.LAC_FULLY_ALLOCATED: return LicensingAdminStatus.NoEntitlements ;
+                case WSL.STATUS.NO_INVENTORY: return LicensingAdminStatus.NoInventory;
+                case WSL.STATUS.INVALID_COUNT: return LicensingAdminStatus.InvalidCount;
+                case WSL.STATUS.INVALID_SADATE_FORMAT: return LicensingAdminStatus.InvalidSADateFormat;
 
-                case WSL.STATUS.OBROTRO_LICENSING_FILEEMPTY: return LicensingAdminStatus.EmptyLicenseFile;
-                case WSL.STATUS.OBROTRO_LICENSING_INVALIDEXTENSION: return LicensingAdminStatus.InvalidLicenseFileExtension;
-                case WSL.STATUS.OBROTRO_LICENSING_INVALIDHEADER: return LicensingAdminStatus.InvalidLicenseFileHeader;
-                case WSL.STATUS.OBROTRO_LICENSING_MORETHANMAXPOLLINTERVAL: return LicensingAdminStatus.PollingIntervalMoreThanMaxValue;
-                case WSL.STATUS.OBROTRO_LICENSING_LESSTHANMINPOLLINTERVAL: return LicensingAdminStatus.PollingIntervalLessThanMinValue;
-                case WSL.STATUS.OBROTRO_LICENSING_LESSTHANMINRETENPERIOD: return LicensingAdminStatus.RetentionPeriodLessThanMinValue;
-                case WSL.STATUS.OBROTRO_LICENSING_UNSUPPORTEDLICENSE: return LicensingAdminStatus.CanNotImportStartUpLic;
-                case WSL.STATUS.OBROTRO_LICENSING_INVALID_CEIP_OPTION: return LicensingAdminStatus.InvalidCEIPOption;
-                case WSL.STATUS.OBROTRO_LICENSING_NO_SA_RENEWALS: return LicensingAdminStatus.NoSARenewals;
-                case WSL.STATUS.OBROTRO_LICENSING_RENEWAL_LIC_NOT_FOUND: return LicensingAdminStatus.NoRenewalLicenseFound;
-                case WSL.STATUS.OBROTRO_LICENSING_AD_ACCOUNT_RESOLUTION_FAILED: return LicensingAdminStatus.ActiveDirectoryAccountResolutionFailed;
-                case WSL.STATUS.OBROTRO_LICENSING_LAS_NOT_ONBOARDED: return LicensingAdminStatus.LasNotOnboarded;
-                case WSL.STATUS.OBROTRO_LICENSING_CLOUD_NOT_REGISTERED: return LicensingAdminStatus.CloudNotRegistered;
-                case WSL.STATUS.OBROTRO_LICENSING_ACTIVATION_ID_NOT_PRESENT: return LicensingAdminStatus.ActivationNotFound;
-                case WSL.STATUS.OBROTRO_LICENSING_INTERNET_NOT_CONNECTED: return LicensingAdminStatus.InternetNotConnected;
+                case WSL.STATUS.EMPTY_LICENSE_FILE: return LicensingAdminStatus.EmptyLicenseFile;
+                case WSL.STATUS.INVALID_LICENSE_FILE_EXTENSION: return LicensingAdminStatus.InvalidLicenseFileExtension;
+                case WSL.STATUS.INVALID_LICENSE_FILE_HEADER: return LicensingAdminStatus.InvalidLicenseFileHeader;
+                case WSL.STATUS.POLLING_INTERVAL_MORE_THAN_MAX: return LicensingAdminStatus.PollingIntervalMoreThanMaxValue;
+                case WSL.STATUS.POLLING_INTERVAL_LESS_THAN_MIN: return LicensingAdminStatus.PollingIntervalLessThanMinValue;
+                case WSL.STATUS.RETENTION_PERIOD_LESS_THAN_MIN: return LicensingAdminStatus.RetentionPeriodLessThanMinValue;
+                case WSL.STATUS.CAN_NOT_IMPORT_START_UP_LIC: return LicensingAdminStatus.CanNotImportStartUpLic;
+                case WSL.STATUS.INVALID_CEIP_OPTION: return LicensingAdminStatus.InvalidCEIPOption;
+                case WSL.STATUS.NO_FULFILLMENTS: return LicensingAdminStatus.NoSARenewals;
+                case WSL.STATUS.NO_RENEWAL_LICENSE_FOUND: return LicensingAdminStatus.NoRenewalLicenseFound;
+                case WSL.STATUS.ACTIVE_DIRECTORY_ACCOUNT_RESOLUTION_FAILED: return LicensingAdminStatus.ActiveDirectoryAccountResolutionFailed;
+                case WSL.STATUS.LAS_NOT_ONBOARDED: return LicensingAdminStatus.LasNotOnboarded;
+                case WSL.STATUS.CLOUD_NOT_REGISTERED: return LicensingAdminStatus.CloudNotRegistered;
+                case WSL.STATUS.ACTIVATION_NOT_FOUND: return LicensingAdminStatus.ActivationNotFound;
+                case WSL.STATUS.INTERNET_NOT_CONNECTED: return LicensingAdminStatus.InternetNotConnected;
                 
                 default: return LicensingAdminStatus.UnknownError;
             }
@@ -1240,9 +1240,9 @@ namespace Obrotro.Licensing.Admin.SDK
                 case "JA":
                     return WSL.LOCALE.LOCALE_JA;
                 case "ZH-CN":
-                    return WSL.LOCALE.LOCALE_ZH_CN;
+                    return WSL.LOCALE.LOCALE_ZHCN;
                 case "ZH-TW":
-                    return WSL.LOCALE.LOCALE_ZH_TW;
+                    return WSL.LOCALE.LOCALE_ZHTW;
                 default:
                     return WSL.LOCALE.LOCALE_EN;
             }

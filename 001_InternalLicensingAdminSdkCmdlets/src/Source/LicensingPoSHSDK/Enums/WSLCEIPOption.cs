@@ -7,15 +7,15 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             switch (option.CeipOption)
             {
-                case WSL.SDK.Client.CEIPOptionLevel.ceipOptionNone:
+                case WSL.SDK.Client.CEIPOptionLevel.CEIP_OPTION_NONE:
                     this.CEIPOption = CEIP_OptionLevel.None;
                     break;
 
-                case WSL.SDK.Client.CEIPOptionLevel.ceipOptionUnid:
+                case WSL.SDK.Client.CEIPOptionLevel.CEIP_OPTION_ANON:
                     this.CEIPOption = CEIP_OptionLevel.Unid;
                     break;
 
-                case WSL.SDK.Client.CEIPOptionLevel.ceipOptionDiag:
+                case WSL.SDK.Client.CEIPOptionLevel.CEIP_OPTION_DIAG:
                     this.CEIPOption = CEIP_OptionLevel.Diag;
                     break;
 

@@ -7,15 +7,15 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             switch (option.RenewalOption)
             {
-                case WSL.SDK.Client.SARenewalOptionLevel.SARenewalOptionNotify:
+                case WSL.SDK.Client.SARenewalOptionLevel.SARENEWAL_OPTION_NOTIFY:
                     this.SARenewalOption = SARenewal_OptionLevel.Notify;
                     break;
 
-                case WSL.SDK.Client.SARenewalOptionLevel.SARenewalOptionInstall:
+                case WSL.SDK.Client.SARenewalOptionLevel.SARENEWAL_OPTION_INSTALL:
                     this.SARenewalOption = SARenewal_OptionLevel.Install;
                     break;
 
-                case WSL.SDK.Client.SARenewalOptionLevel.SARenewalOptionManual:
+                case WSL.SDK.Client.SARenewalOptionLevel.SARENEWAL_OPTION_MANUAL:
                     this.SARenewalOption = SARenewal_OptionLevel.Manual;
                     break;
             }

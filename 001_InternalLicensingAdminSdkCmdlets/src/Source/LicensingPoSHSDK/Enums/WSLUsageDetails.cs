@@ -12,10 +12,10 @@ namespace Obrotro.Licensing.Admin.SDK
             this.PEM = usg.PEM;
             switch (usg.Modeltype)
             {
-                case WSL.SDK.Client.ModelType.UserDevice:
+                case WSL.SDK.Client.ModelType.User:
                     this.LicenseModelType = MODELTYPE.User;
                     break;
-                case WSL.SDK.Client.ModelType.ServerOS:
+                case WSL.SDK.Client.ModelType.Device:
                     this.LicenseModelType = MODELTYPE.Device;
                     break;
                 case WSL.SDK.Client.ModelType.Concurrent:

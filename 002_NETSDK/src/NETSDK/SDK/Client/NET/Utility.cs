@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Obrotro.Diagnostics;
 
 namespace WSL.SDK.Client
 {

@@ -363,6 +363,46 @@ namespace WSL.SDK.Client
         public SDKHandle nextSample;
     };
 
+    internal struct Product_pvt
+    {
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string Name;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string Edition;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string Model;
+    }
+
+    internal struct LocalizedNames_pvt
+    {
+        public SDKHandle Features;
+        public SDKHandle LicenseTypes;
+    }
+
+    internal struct FeatureLocalizedInfo_pvt
+    {
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string FeatureName;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string ProductNameandEdition;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string ModelName;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string Version;
+        public SDKHandle Next;
+    }
+
+    internal struct LicenseTypeLocalizedInfo_pvt
+    {
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string TypeName;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string FriendlyName;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string Version;
+        public SDKHandle Next;
+    }
+
     internal struct Fulfillment_pvt
     {
         [MarshalAs(UnmanagedType.LPWStr)]
