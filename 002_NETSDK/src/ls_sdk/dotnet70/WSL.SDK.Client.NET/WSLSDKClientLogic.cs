@@ -206,6 +206,7 @@ namespace WSL.SDK.Client
 
                         serverInfo.VersionWSL = pvtSInfo.VersionWSL;
                         serverInfo.VersionLS = pvtSInfo.VersionLS;
+                        serverInfo.Locale = pvtSInfo.Locale;
                         serverInfo.HostName = pvtSInfo.HostName;
                         serverInfo.HostIP = pvtSInfo.HostIP;
                         serverInfo.UserName = pvtSInfo.UserName;
