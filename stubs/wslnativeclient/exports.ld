@@ -5,3 +5,8 @@
 "?WSL_Construct@@YAPAVWSLServiceClient@@PB_W000@Z" = WSL_Construct;
 "?WSL_Destruct@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@@Z" = WSL_Destruct;
 "?WSLGetAuthUserPrivilege@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PAPAUServerInfo@@@Z" = WSLGetAuthUserPrivilege;
+"?WSLAddUser@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_WW4PRIVILEGE@@@Z" = WSLAddUser;
+"?WSLGetUsers@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PAPAUUser@@@Z" = WSLGetUsers;
+"?WSLFreeUsers@@YAXPAVWSLServiceClient@@@Z" = WSLFreeUsers;
+"?WSLRemoveUser@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W_N@Z" = WSLRemoveUser;
+"?WSLModifyUser@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_WW4PRIVILEGE@@@Z" = WSLModifyUser;

@@ -169,7 +169,7 @@ static void free_records(Records *records)
     free(records->line);
 }
 
-/* splits a record at '|' in place; returns the number of fields */
+/* splits a record at '|' in place, the missing fields empty; returns the number of fields found */
 static int fields(char *line, char **field, int most)
 {
     int n = 0;
@@ -180,6 +180,8 @@ static int fields(char *line, char **field, int most)
             *c = 0;
             field[n++] = c + 1;
         }
+    for (int i = n; i < most; i++)
+        field[i] = "";
     return n;
 }
 
@@ -445,4 +447,92 @@ int WSLGetAuthUserPrivilege(Client *client, ServerInfo **info)
     client_free(client, MEM_PRIVILEGE);
     *info = server_info(client, MEM_PRIVILEGE);
     return OK;
+}
+
+/* ---------- administrators ---------- */
+
+typedef struct User
+{
+    wch *name;
+    wch *firstName;
+    wch *lastName;
+    int priv;
+    struct User *next;
+} User;
+
+int WSLGetUsers(Client *client, User **users)
+{
+    if (client->status != OK)
+        return client->status;
+    Records records = read_records("administrators.txt");
+    User **tail = users;
+    *users = NULL;
+    for (int i = 0; i < records.count; i++)
+    {
+        char *field[2];
+        fields(records.line[i], field, 2);
+        User *user = client_alloc(client, MEM_USERS, sizeof(User));
+        user->name = widen(client, MEM_USERS, field[0]);
+        user->firstName = widen(client, MEM_USERS, "");
+        user->lastName = widen(client, MEM_USERS, "");
+        user->priv = index_of(PRIVILEGES, field[1]);
+        *tail = user;
+        tail = &user->next;
+    }
+    free_records(&records);
+    return *users ? OK : NO_USERS;
+}
+
+void WSLFreeUsers(Client *client)
+{
+    client_free(client, MEM_USERS);
+}
+
+/* adds (adding), changes or removes (privilege -1) an administrator */
+static int change_administrator(Client *client, const wch *user_name, int privilege, int adding)
+{
+    if (client->status != OK)
+        return client->status;
+    char *account = narrow(user_name), line[1024];
+    Records records = read_records("administrators.txt");
+    int found = find_administrator(&records, account), status = OK;
+    if (adding ? found >= 0 : found < 0)
+        status = adding ? USER_EXIST : USER_NOT_FOUND;
+    else if (adding)
+    {
+        if (strchr(account, '\\'))
+            snprintf(line, sizeof line, "%s|%s", account, PRIVILEGES[privilege]);
+        else
+            snprintf(line, sizeof line, "%s\\%s|%s", setting("domain"), account, PRIVILEGES[privilege]);
+        records.line = realloc(records.line, (records.count + 1) * sizeof(char *));
+        records.line[records.count++] = strdup(line);
+    }
+    else
+    {
+        char *field[2];
+        fields(records.line[found], field, 2);
+        snprintf(line, sizeof line, "%s|%s", field[0], privilege < 0 ? "" : PRIVILEGES[privilege]);
+        free(records.line[found]);
+        records.line[found] = privilege < 0 ? NULL : strdup(line);
+    }
+    if (status == OK)
+        status = write_records("administrators.txt", &records);
+    free_records(&records);
+    free(account);
+    return status;
+}
+
+int WSLAddUser(Client *client, const wch *user_name, int privilege)
+{
+    return change_administrator(client, user_name, privilege, 1);
+}
+
+int WSLModifyUser(Client *client, const wch *user_name, int privilege)
+{
+    return change_administrator(client, user_name, privilege, 0);
+}
+
+int WSLRemoveUser(Client *client, const wch *user_name, uint8_t is_workgroup_user)
+{
+    return change_administrator(client, user_name, -1, 0);
 }
