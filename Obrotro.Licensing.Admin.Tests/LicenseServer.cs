@@ -36,6 +36,7 @@ namespace Obrotro.Licensing.Admin.Tests
             }
             start.Environment["OBROTRO_LICENSING_DATA"] = DataFolder;
             start.Environment["NO_COLOR"] = "1";
+            start.Environment["LANG"] = start.Environment["LC_ALL"] = "C.UTF-8";
             using (var process = Process.Start(start))
             {
                 var error = process.StandardError.ReadToEndAsync();
@@ -58,6 +59,11 @@ namespace Obrotro.Licensing.Admin.Tests
         public string Data(string file)
         {
             return File.ReadAllText(Path.Combine(DataFolder, file));
+        }
+
+        public void SetData(string file, string content)
+        {
+            File.WriteAllText(Path.Combine(DataFolder, file), content);
         }
 
         public void Dispose()

@@ -20,7 +20,7 @@ namespace Obrotro.Licensing.Admin.Tests
                 Assert.Equal("lichost:8443", server.Run("Get-LicLocation lichost -AddressType LAC"));
                 Assert.Equal("localhost:8082", server.Run("Get-LicLocation"));
 
-                File.WriteAllText(Path.Combine(server.DataFolder, "server.txt"), server.Data("server.txt").Replace("wsl_port=8082", "wsl_port=9090"));
+                server.SetData("server.txt", server.Data("server.txt").Replace("wsl_port=8082", "wsl_port=9090"));
                 Assert.Equal("lichost:9090", server.Run("Get-LicLocation lichost -AddressType WSL"));
             }
         }
@@ -62,7 +62,7 @@ namespace Obrotro.Licensing.Admin.Tests
         {
             using (var server = new LicenseServer())
             {
-                File.WriteAllText(Path.Combine(server.DataFolder, "server.txt"), server.Data("server.txt").Replace("locale=en", "locale=zh-TW"));
+                server.SetData("server.txt", server.Data("server.txt").Replace("locale=en", "locale=zh-TW"));
 
                 string info = server.Run("$i = Get-LicServerInfo " + LicenseServer.Address + "; $i.WSLVersion, $i.LSVersion, $i.Locale, $i.UserName, $i.UserDomain, $i.Permissions -join '|'");
 

@@ -10,3 +10,15 @@
 "?WSLFreeUsers@@YAXPAVWSLServiceClient@@@Z" = WSLFreeUsers;
 "?WSLRemoveUser@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W_N@Z" = WSLRemoveUser;
 "?WSLModifyUser@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_WW4PRIVILEGE@@@Z" = WSLModifyUser;
+"?WSLGetInventory@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PAPAULicInventory@@_NW4WSLLocale@@@Z" = WSLGetInventory;
+"?WSLFreeInventory@@YAXPAVWSLServiceClient@@@Z" = WSLFreeInventory;
+"?WSLGetLasInventory@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PAPAULicLasInventory@@W4WSLLocale@@@Z" = WSLGetLasInventory;
+"?WSLFreeLasInventory@@YAXPAVWSLServiceClient@@@Z" = WSLFreeLasInventory;
+"?WSLImportLicense@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W_N@Z" = WSLImportLicense;
+"?WSLListEntitlements@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_WPAPAUEntitlement@@PAPA_W@Z" = WSLListEntitlements;
+"?WSLFreeEntitlements@@YAXPAVWSLServiceClient@@@Z" = WSLFreeEntitlements;
+"?WSLAllocateEntitlement@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_WH1@Z" = WSLAllocateEntitlement;
+"?WSLGetLicFulfillments@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PAPAUWSLFulfillment@@PAPA_W@Z" = WSLGetLicFulfillments;
+"?WSLFreeLicFulfillments@@YAXPAVWSLServiceClient@@@Z" = WSLFreeLicFulfillments;
+"?WSLInstallLicRenewals@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W@Z" = WSLInstallLicRenewals;
+"?WSLRemoveLasActivation@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W1@Z" = WSLRemoveLasActivation;

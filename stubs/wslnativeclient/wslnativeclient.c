@@ -14,6 +14,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <sys/stat.h>
 #include <unistd.h>
 #include <openssl/evp.h>
 #include <openssl/pem.h>
@@ -44,7 +45,11 @@ static const char *PORT_KEYS[] = { NULL, "vd_port", "lac_port", "wsl_port" };
 
 /* ---------- memory: one arena a kind of answer, per handle ---------- */
 
-enum { MEM_ADDRESS, MEM_CERTIFICATE, MEM_SERVERINFO, MEM_CAPABILITY, MEM_PRIVILEGE, MEM_USERS, MEM_KINDS };
+enum
+{
+    MEM_ADDRESS, MEM_CERTIFICATE, MEM_SERVERINFO, MEM_CAPABILITY, MEM_PRIVILEGE, MEM_USERS, MEM_INVENTORY,
+    MEM_LAS_INVENTORY, MEM_ENTITLEMENTS, MEM_FULFILLMENTS, MEM_KINDS
+};
 
 typedef struct Block
 {
@@ -81,24 +86,63 @@ static void client_free(Client *client, int kind)
 
 /* ---------- strings ---------- */
 
+/* UTF-16 to UTF-8 */
 static char *narrow(const wch *s)
 {
-    size_t n = 0;
+    size_t n = 0, length = 0;
     while (s && s[n])
         n++;
-    char *out = malloc(n + 1);
+    char *out = malloc(3 * n + 1);
     for (size_t i = 0; i < n; i++)
-        out[i] = s[i] < 0x80 ? (char)s[i] : '?';
-    out[n] = 0;
+    {
+        uint32_t c = s[i];
+        if (c >= 0xD800 && c < 0xDC00 && i + 1 < n)
+            c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
+        if (c < 0x80)
+            out[length++] = (char)c;
+        else if (c < 0x800)
+        {
+            out[length++] = (char)(0xC0 | c >> 6);
+            out[length++] = (char)(0x80 | (c & 0x3F));
+        }
+        else if (c < 0x10000)
+        {
+            out[length++] = (char)(0xE0 | c >> 12);
+            out[length++] = (char)(0x80 | (c >> 6 & 0x3F));
+            out[length++] = (char)(0x80 | (c & 0x3F));
+        }
+        else
+        {
+            out[length++] = (char)(0xF0 | c >> 18);
+            out[length++] = (char)(0x80 | (c >> 12 & 0x3F));
+            out[length++] = (char)(0x80 | (c >> 6 & 0x3F));
+            out[length++] = (char)(0x80 | (c & 0x3F));
+        }
+    }
+    out[length] = 0;
     return out;
 }
 
+/* UTF-8 to UTF-16, in the client's memory */
 static wch *widen(Client *client, int kind, const char *s)
 {
-    size_t n = strlen(s);
+    const unsigned char *u = (const unsigned char *)s;
+    size_t n = strlen(s), length = 0;
     wch *out = client_alloc(client, kind, (n + 1) * sizeof(wch));
     for (size_t i = 0; i < n; i++)
-        out[i] = (unsigned char)s[i];
+    {
+        uint32_t c = u[i];
+        int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
+        c &= more ? 0x3F >> more : 0x7F;
+        for (; more && i + 1 < n; more--)
+            c = c << 6 | (u[++i] & 0x3F);
+        if (c >= 0x10000)
+        {
+            out[length++] = (wch)(0xD800 + ((c - 0x10000) >> 10));
+            c = 0xDC00 + ((c - 0x10000) & 0x3FF);
+        }
+        out[length++] = (wch)c;
+    }
     return out;
 }
 
@@ -162,6 +206,12 @@ static int write_records(const char *name, Records *records)
     return OK;
 }
 
+static void add_record(Records *records, const char *line)
+{
+    records->line = realloc(records->line, (records->count + 1) * sizeof(char *));
+    records->line[records->count++] = strdup(line);
+}
+
 static void free_records(Records *records)
 {
     for (int i = 0; i < records->count; i++)
@@ -183,6 +233,22 @@ static int fields(char *line, char **field, int most)
     for (int i = n; i < most; i++)
         field[i] = "";
     return n;
+}
+
+/* joins fields split by fields() back into a record */
+static char *join(char **field, int n)
+{
+    size_t length = 1;
+    for (int i = 0; i < n; i++)
+        length += strlen(field[i]) + 1;
+    char *line = calloc(1, length);
+    for (int i = 0; i < n; i++)
+    {
+        if (i)
+            strcat(line, "|");
+        strcat(line, field[i]);
+    }
+    return line;
 }
 
 /* a value of server.txt, whose lines are key=value */
@@ -504,8 +570,7 @@ static int change_administrator(Client *client, const wch *user_name, int privil
             snprintf(line, sizeof line, "%s|%s", account, PRIVILEGES[privilege]);
         else
             snprintf(line, sizeof line, "%s\\%s|%s", setting("domain"), account, PRIVILEGES[privilege]);
-        records.line = realloc(records.line, (records.count + 1) * sizeof(char *));
-        records.line[records.count++] = strdup(line);
+        add_record(&records, line);
     }
     else
     {
@@ -535,4 +600,406 @@ int WSLModifyUser(Client *client, const wch *user_name, int privilege)
 int WSLRemoveUser(Client *client, const wch *user_name, uint8_t is_workgroup_user)
 {
     return change_administrator(client, user_name, -1, 0);
+}
+
+
+/* ---------- inventory ---------- */
+
+typedef struct
+{
+    wch *ProductName;
+    wch *LocalizedProductName;
+    wch *Edition;
+    wch *LocalizedEdition;
+    wch *ExpirationDate;
+    wch *SADate;
+    wch *LicenseType;
+    wch *LocalizedLicenseType;
+    wch *LicenseModel;
+    wch *LocalizedLicenseModel;
+} PoolNames;
+
+typedef struct Inventory
+{
+    PoolNames names;
+    int InUse;
+    int Available;
+    int Overdraft;
+    struct Inventory *next;
+} Inventory;
+
+typedef struct LasInventory
+{
+    PoolNames names;
+    wch *VendorString;
+    int InUse;
+    int Available;
+    int Overdraft;
+    struct LasInventory *next;
+} LasInventory;
+
+/* a name in the asked locale, from names.txt (locale|name|localized name), else the plain name */
+static wch *localized(Client *client, int kind, Records *names, int locale, const char *name)
+{
+    for (int i = 0; i < names->count; i++)
+    {
+        char *line = strdup(names->line[i]), *field[3];
+        fields(line, field, 3);
+        if (strcasecmp(field[0], LOCALES[locale]) == 0 && strcmp(field[1], name) == 0)
+        {
+            wch *result = widen(client, kind, field[2]);
+            free(line);
+            return result;
+        }
+        free(line);
+    }
+    return widen(client, kind, name);
+}
+
+/* field: product|edition|model|type|SA date|expiry|in use|available|overdraft */
+static void fill_pool(Client *client, int kind, PoolNames *pool, int *counts, char **field, Records *names, int locale)
+{
+    pool->ProductName = widen(client, kind, field[0]);
+    pool->LocalizedProductName = localized(client, kind, names, locale, field[0]);
+    pool->Edition = widen(client, kind, field[1]);
+    pool->LocalizedEdition = localized(client, kind, names, locale, field[1]);
+    pool->LicenseModel = widen(client, kind, field[2]);
+    pool->LocalizedLicenseModel = localized(client, kind, names, locale, field[2]);
+    pool->LicenseType = widen(client, kind, field[3]);
+    pool->LocalizedLicenseType = localized(client, kind, names, locale, field[3]);
+    pool->SADate = widen(client, kind, field[4]);
+    pool->ExpirationDate = widen(client, kind, field[5]);
+    for (int i = 0; i < 3; i++)
+        counts[i] = atoi(field[6 + i]);
+}
+
+/* inventory.txt: product|edition|model|type|SA date (yyyy.MMdd)|expiry (dd-MMM-yyyy)|in use|available|overdraft|serial number */
+int WSLGetInventory(Client *client, Inventory **list, uint8_t check_same_serial_number, int locale)
+{
+    if (client->status != OK)
+        return client->status;
+    Records pools = read_records("inventory.txt"), names = read_records("names.txt");
+    Inventory **tail = list;
+    char **serial = calloc(pools.count + 1, sizeof(char *));
+    *list = NULL;
+    for (int i = 0; i < pools.count; i++)
+    {
+        char *field[10];
+        fields(pools.line[i], field, 10);
+        int seen = 0;
+        serial[i] = field[9];
+        for (int j = 0; j < i && check_same_serial_number; j++)
+            seen |= strcmp(serial[j], field[9]) == 0;
+        if (seen)
+            continue;
+        Inventory *pool = client_alloc(client, MEM_INVENTORY, sizeof(Inventory));
+        fill_pool(client, MEM_INVENTORY, &pool->names, &pool->InUse, field, &names, locale);
+        *tail = pool;
+        tail = &pool->next;
+    }
+    free(serial);
+    free_records(&pools);
+    free_records(&names);
+    return *list ? OK : NO_INVENTORY;
+}
+
+void WSLFreeInventory(Client *client)
+{
+    client_free(client, MEM_INVENTORY);
+}
+
+/* las.txt: unique id|PEM|product|edition|model|type|SA date (yyyy.MMdd)|expiry (yyyy-MM-dd)|in use|available|overdraft|vendor string */
+int WSLGetLasInventory(Client *client, LasInventory **list, int locale)
+{
+    if (client->status != OK)
+        return client->status;
+    Records pools = read_records("las.txt"), names = read_records("names.txt");
+    LasInventory **tail = list;
+    *list = NULL;
+    for (int i = 0; i < pools.count; i++)
+    {
+        char *field[12];
+        fields(pools.line[i], field, 12);
+        LasInventory *pool = client_alloc(client, MEM_LAS_INVENTORY, sizeof(LasInventory));
+        fill_pool(client, MEM_LAS_INVENTORY, &pool->names, &pool->InUse, field + 2, &names, locale);
+        pool->VendorString = widen(client, MEM_LAS_INVENTORY, field[11]);
+        *tail = pool;
+        tail = &pool->next;
+    }
+    free_records(&pools);
+    free_records(&names);
+    return OK;
+}
+
+void WSLFreeLasInventory(Client *client)
+{
+    client_free(client, MEM_LAS_INVENTORY);
+}
+
+/* removes the pools of the activation with the unique id, and the PEM where one is given */
+int WSLRemoveLasActivation(Client *client, const wch *unique_id, const wch *pem)
+{
+    if (client->status != OK)
+        return client->status;
+    char *id = narrow(unique_id), *product = narrow(pem);
+    Records pools = read_records("las.txt");
+    int removed = 0, status = OK;
+    for (int i = 0; i < pools.count; i++)
+    {
+        char *line = strdup(pools.line[i]), *field[12];
+        fields(line, field, 12);
+        if (strcmp(field[0], id) == 0 && (!*product || strcmp(field[1], product) == 0))
+        {
+            free(pools.line[i]);
+            pools.line[i] = NULL;
+            removed++;
+        }
+        free(line);
+    }
+    status = removed ? write_records("las.txt", &pools) : ACTIVATION_NOT_FOUND;
+    free_records(&pools);
+    free(id);
+    free(product);
+    return status;
+}
+
+/* ---------- license files ---------- */
+
+/* copies the file into the server's licenses folder */
+int WSLImportLicense(Client *client, const wch *license_file_path, uint8_t overwrite)
+{
+    if (client->status != OK)
+        return client->status;
+    char *source = narrow(license_file_path), target[8192];
+    const char *base = strrchr(source, '/') ? strrchr(source, '/') + 1 : source;
+    FILE *in = fopen(source, "rb");
+    int status = in ? OK : FILE_NOT_FOUND;
+    char *content = NULL;
+    long length = 0;
+    if (in)
+    {
+        fseek(in, 0, SEEK_END);
+        length = ftell(in);
+        fseek(in, 0, SEEK_SET);
+        content = malloc(length + 1);
+        length = (long)fread(content, 1, length, in);
+        fclose(in);
+        mkdir(data_path("licenses"), 0755);
+        snprintf(target, sizeof target, "%s/%s", data_path("licenses"), base);
+        if (length == 0)
+            status = EMPTY_LICENSE_FILE;
+        else if (!overwrite && access(target, F_OK) == 0)
+            status = FILE_ALREADY_EXISTS;
+    }
+    if (status == OK)
+    {
+        FILE *out = fopen(target, "wb");
+        status = out && fwrite(content, 1, length, out) == (size_t)length ? OK : LICENSE_WRITE_FAILED;
+        if (out)
+            fclose(out);
+    }
+    free(content);
+    free(source);
+    return status;
+}
+
+/* ---------- entitlements of license access codes ---------- */
+
+typedef struct Feature
+{
+    wch *Code;
+    wch *Name;
+    struct Feature *next;
+} Feature;
+
+typedef struct Entitlement
+{
+    wch *Id;
+    wch *Name;
+    int Relevance;
+    wch *BindType;
+    int CountTotal;
+    int CountAvailable;
+    wch *PurchaseDate;
+    wch *SADate;
+    wch *ExpiryDate;
+    Feature *Features;
+    struct Entitlement *next;
+} Entitlement;
+
+/* entitlements.txt: access code|id|name|relevance|bind type|total|available|purchase date|SA date|expiry date|code:name,... */
+int WSLListEntitlements(Client *client, const wch *lac_code, Entitlement **list, wch **session_id)
+{
+    if (client->status != OK)
+        return client->status;
+    char *code = narrow(lac_code);
+    Records entitlements = read_records("entitlements.txt");
+    Entitlement **tail = list;
+    *list = NULL;
+    for (int i = 0; i < entitlements.count; i++)
+    {
+        char *field[11];
+        fields(entitlements.line[i], field, 11);
+        if (strcmp(field[0], code) != 0)
+            continue;
+        Entitlement *entitlement = client_alloc(client, MEM_ENTITLEMENTS, sizeof(Entitlement));
+        entitlement->Id = widen(client, MEM_ENTITLEMENTS, field[1]);
+        entitlement->Name = widen(client, MEM_ENTITLEMENTS, field[2]);
+        entitlement->Relevance = atoi(field[3]);
+        entitlement->BindType = widen(client, MEM_ENTITLEMENTS, field[4]);
+        entitlement->CountTotal = atoi(field[5]);
+        entitlement->CountAvailable = atoi(field[6]);
+        entitlement->PurchaseDate = widen(client, MEM_ENTITLEMENTS, field[7]);
+        entitlement->SADate = widen(client, MEM_ENTITLEMENTS, field[8]);
+        entitlement->ExpiryDate = widen(client, MEM_ENTITLEMENTS, field[9]);
+        Feature **feature_tail = &entitlement->Features;
+        for (char *feature = strtok(field[10], ","); feature; feature = strtok(NULL, ","))
+        {
+            char *colon = strchr(feature, ':');
+            Feature *item = client_alloc(client, MEM_ENTITLEMENTS, sizeof(Feature));
+            if (colon)
+                *colon = 0;
+            item->Code = widen(client, MEM_ENTITLEMENTS, feature);
+            item->Name = widen(client, MEM_ENTITLEMENTS, colon ? colon + 1 : "");
+            *feature_tail = item;
+            feature_tail = &item->next;
+        }
+        *tail = entitlement;
+        tail = &entitlement->next;
+    }
+    int status = *list ? OK : LAC_NOT_FOUND;
+    if (status == OK)
+    {
+        /* a new session, which the server remembers in sessions.txt: session id|access code */
+        unsigned char random[8] = { 0 };
+        char session[1024];
+        FILE *source = fopen("/dev/urandom", "rb");
+        if (source)
+        {
+            if (fread(random, 1, sizeof random, source) != sizeof random)
+                random[0] = (unsigned char)getpid();
+            fclose(source);
+        }
+        int n = 0;
+        for (size_t i = 0; i < sizeof random; i++)
+            n += snprintf(session + n, sizeof session - n, "%02x", random[i]);
+        snprintf(session + n, sizeof session - n, "|%s", code);
+        Records sessions = read_records("sessions.txt");
+        add_record(&sessions, session);
+        status = write_records("sessions.txt", &sessions);
+        free_records(&sessions);
+        session[n] = 0;
+        *session_id = widen(client, MEM_ENTITLEMENTS, session);
+    }
+    free_records(&entitlements);
+    free(code);
+    return status;
+}
+
+int WSLFreeEntitlements(Client *client)
+{
+    client_free(client, MEM_ENTITLEMENTS);
+    return OK;
+}
+
+int WSLAllocateEntitlement(Client *client, const wch *entitlement_id, int count, const wch *session_id)
+{
+    if (client->status != OK)
+        return client->status;
+    char *id = narrow(entitlement_id), *session = narrow(session_id), *code = NULL;
+    Records sessions = read_records("sessions.txt"), entitlements = read_records("entitlements.txt");
+    for (int i = 0; i < sessions.count; i++)
+    {
+        char *field[2];
+        fields(sessions.line[i], field, 2);
+        if (strcmp(field[0], session) == 0)
+            code = field[1];
+    }
+    int status = code ? INVALID_COUNT : INVALID_SESSION;
+    for (int i = 0; code && i < entitlements.count; i++)
+    {
+        char *field[11];
+        char *line = strdup(entitlements.line[i]);
+        fields(line, field, 11);
+        if (strcmp(field[0], code) == 0 && strcmp(field[1], id) == 0 && count >= 1 && count <= atoi(field[6]))
+        {
+            char available[32];
+            snprintf(available, sizeof available, "%d", atoi(field[6]) - count);
+            field[6] = available;
+            free(entitlements.line[i]);
+            entitlements.line[i] = join(field, 11);
+            status = write_records("entitlements.txt", &entitlements);
+        }
+        free(line);
+    }
+    free_records(&sessions);
+    free_records(&entitlements);
+    free(id);
+    free(session);
+    return status;
+}
+
+/* ---------- renewals waiting to be installed ---------- */
+
+typedef struct Fulfillment
+{
+    wch *Id;
+    wch *ProductName;
+    wch *SerialNumber;
+    wch *SADate;
+    int Quantity;
+    struct Fulfillment *next;
+} Fulfillment;
+
+/* fulfillments.txt: id|product|serial number|SA date (yyyy.MMdd)|quantity */
+int WSLGetLicFulfillments(Client *client, Fulfillment **list)
+{
+    if (client->status != OK)
+        return client->status;
+    Records fulfillments = read_records("fulfillments.txt");
+    Fulfillment **tail = list;
+    *list = NULL;
+    for (int i = 0; i < fulfillments.count; i++)
+    {
+        char *field[5];
+        fields(fulfillments.line[i], field, 5);
+        Fulfillment *fulfillment = client_alloc(client, MEM_FULFILLMENTS, sizeof(Fulfillment));
+        fulfillment->Id = widen(client, MEM_FULFILLMENTS, field[0]);
+        fulfillment->ProductName = widen(client, MEM_FULFILLMENTS, field[1]);
+        fulfillment->SerialNumber = widen(client, MEM_FULFILLMENTS, field[2]);
+        fulfillment->SADate = widen(client, MEM_FULFILLMENTS, field[3]);
+        fulfillment->Quantity = atoi(field[4]);
+        *tail = fulfillment;
+        tail = &fulfillment->next;
+    }
+    free_records(&fulfillments);
+    return *list ? OK : NO_FULFILLMENTS;
+}
+
+int WSLFreeLicFulfillments(Client *client)
+{
+    client_free(client, MEM_FULFILLMENTS);
+    return OK;
+}
+
+/* installs a waiting renewal: it leaves the waiting list */
+int WSLInstallLicRenewals(Client *client, const wch *fulfillment_id)
+{
+    if (client->status != OK)
+        return client->status;
+    char *id = narrow(fulfillment_id);
+    Records fulfillments = read_records("fulfillments.txt");
+    int status = NO_RENEWAL_LICENSE_FOUND;
+    for (int i = 0; i < fulfillments.count; i++)
+    {
+        if (strncmp(fulfillments.line[i], id, strlen(id)) == 0 && fulfillments.line[i][strlen(id)] == '|')
+        {
+            free(fulfillments.line[i]);
+            fulfillments.line[i] = NULL;
+            status = write_records("fulfillments.txt", &fulfillments);
+        }
+    }
+    free_records(&fulfillments);
+    free(id);
+    return status;
 }

@@ -511,7 +511,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 WSL.Inventory[] wslInventoryData = null;
                 licenseInventoryData = null;
                 WSL.LOCALE curlocale = WSL.LOCALE.LOCALE_EN;
-                switch (locale.Substring(0, 2).ToUpper())
+                switch (locale.PadRight(2).Substring(0, 2).ToUpper())
                 {
                     case "ES":
                         curlocale = WSL.LOCALE.LOCALE_ES;
