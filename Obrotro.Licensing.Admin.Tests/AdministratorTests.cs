@@ -98,13 +98,13 @@ namespace Obrotro.Licensing.Admin.Tests
                 string report = "(Get-LicServerInfo " + A + ").Permissions; (Get-LicEffectivePermission " + A + ").Permissions";
 
                 server.Run("New-LicAdministrator " + A + " -Account '" + caller + "' -ReadOnly | Out-Null");
-                Assert.Equal("ReadOnly\nReadOnly", server.Run(report).Replace("\r", string.Empty));
+                Assert.Equal(new[] { "ReadOnly", "ReadOnly" }, server.RunLines(report));
 
                 server.Run("Set-LicAdministrator " + A + " -Account '" + caller + "' | Out-Null");
-                Assert.Equal("Full\nFull", server.Run(report).Replace("\r", string.Empty));
+                Assert.Equal(new[] { "Full", "Full" }, server.RunLines(report));
 
                 server.Run("Remove-LicAdministrator " + A + " -Account '" + caller + "'");
-                Assert.Equal("None\nFull", server.Run(report).Replace("\r", string.Empty));
+                Assert.Equal(new[] { "None", "Full" }, server.RunLines(report));
             }
         }
     }

@@ -10,17 +10,12 @@ namespace Obrotro.Licensing.Admin.Tests
         private const string Pool = " | ForEach-Object { $_.LicenseProductName, $_.LicenseEdition, $_.LicenseModel, $_.LocalizedLicenseModel, $_.LicenseType, " +
             "$_.LicenseSubscriptionAdvantageDate.ToString('yyyy-MM-dd'), $_.LicenseExpirationDate.ToString('yyyy-MM-dd HH:mm'), $_.LicensesInUse, $_.LicensesAvailable, $_.LicenseOverdraft -join '|' }";
 
-        private static string[] Lines(string output)
-        {
-            return output.Replace("\r", string.Empty).Split('\n');
-        }
-
         [Fact]
         public void InventoryListsThePoolsInTheInvariantCulture()
         {
             using (var server = new LicenseServer())
             {
-                string[] pools = Lines(server.Run("Get-LicInventory " + A + Pool));
+                string[] pools = server.RunLines("Get-LicInventory " + A + Pool);
 
                 Assert.Equal(4, pools.Length);
                 Assert.Equal("Obrotro Virtual Apps|Premium|Concurrent|Concurrent|Retail|2027-06-30|2027-12-31 23:59|12|88|10", pools[0]);
@@ -42,10 +37,10 @@ namespace Obrotro.Licensing.Admin.Tests
         {
             using (var server = new LicenseServer())
             {
-                string[] names = Lines(server.Run("Get-LicInventory " + A + " -Locale de-DE | ForEach-Object { $_.LocalizedLicenseProductName, $_.LicenseLocalizedEdition, $_.LocalizedLicenseModel, $_.LocalizedLicenseType -join '|' }"));
+                string[] names = server.RunLines("Get-LicInventory " + A + " -Locale de-DE | ForEach-Object { $_.LocalizedLicenseProductName, $_.LicenseLocalizedEdition, $_.LocalizedLicenseModel, $_.LocalizedLicenseType -join '|' }");
 
                 Assert.Equal("Obrotro Virtual Apps|Premium-Edition|Gleichzeitig|Einzelhandel", names[0]);
-                Assert.Equal("Obrotro Virtuelle Desktops|Advanced|Benutzer/Gerät|Subscription", names[2]);
+                Assert.Equal("Obrotro Virtuelle Desktops|Advanced|Benutzer/Gerät|Abonnement", names[2]);
             }
         }
 
@@ -65,7 +60,7 @@ namespace Obrotro.Licensing.Admin.Tests
         {
             using (var server = new LicenseServer())
             {
-                string[] pools = Lines(server.Run("Get-LicLasInventory " + A + " -Locale fr | ForEach-Object { $_.LocalizedLicenseModel, $_.LicenseExpirationDate.ToString('yyyy-MM-dd'), $_.LicenseSubscriptionAdvantageDate.ToString('yyyy.MMdd'), $_.VendorString -join '|' }"));
+                string[] pools = server.RunLines("Get-LicLasInventory " + A + " -Locale fr | ForEach-Object { $_.LocalizedLicenseModel, $_.LicenseExpirationDate.ToString('yyyy-MM-dd'), $_.LicenseSubscriptionAdvantageDate.ToString('yyyy.MMdd'), $_.VendorString -join '|' }");
 
                 Assert.Equal(3, pools.Length);
                 Assert.Equal("Simultané|2027-12-31|2027.0630|LAS_ID=las01.obrotro.example;PEM=OVA_PREM_CCU", pools[0]);
@@ -83,7 +78,7 @@ namespace Obrotro.Licensing.Admin.Tests
                 server.Run("Remove-LicLasActivation " + A + " -UniqueId las01.obrotro.example -Pem OVA_PREM_CCU");
                 Assert.Equal(
                     new[] { "LAS_ID=las01.obrotro.example;PEM=OVD_ADV_UD", "LAS_ID=las02.obrotro.example;PEM=OVA_PREM_CCU" },
-                    Lines(server.Run(vendors)));
+                    server.RunLines(vendors));
 
                 server.Run("Remove-LicLasActivation " + A + " -UniqueId las01.obrotro.example");
                 Assert.Equal("LAS_ID=las02.obrotro.example;PEM=OVA_PREM_CCU", server.Run(vendors));
@@ -131,8 +126,8 @@ namespace Obrotro.Licensing.Admin.Tests
         {
             using (var server = new LicenseServer())
             {
-                string[] entitlements = Lines(server.Run("Get-LicEntitlements " + A + " -AccessCode LA-0001-1234 | ForEach-Object { $_.EntitlementId, $_.LicensesTotal, $_.LicensesAvailable, " +
-                    "$_.EntitlementPurchaseDate.ToString('yyyy-MM-dd'), (($_.FeatureList | ForEach-Object { $_.FeatureCode + '=' + $_.FeatureName }) -join ',') -join '|' }"));
+                string[] entitlements = server.RunLines("Get-LicEntitlements " + A + " -AccessCode LA-0001-1234 | ForEach-Object { $_.EntitlementId, $_.LicensesTotal, $_.LicensesAvailable, " +
+                    "$_.EntitlementPurchaseDate.ToString('yyyy-MM-dd'), (($_.FeatureList | ForEach-Object { $_.FeatureCode + '=' + $_.FeatureName }) -join ',') -join '|' }");
 
                 Assert.Equal(new[] { "ENT-100|100|60|2026-01-15|OVA_PREM_CCU=Virtual Apps Premium,OVA_SESSION=Session Recording", "ENT-101|10|10|2026-02-01|OSG_STD_SRV=Secure Gateway Standard" }, entitlements);
                 Assert.Equal("LACNotFound", server.Error("Get-LicEntitlements " + A + " -AccessCode LA-9999-0000"));
@@ -174,7 +169,7 @@ namespace Obrotro.Licensing.Admin.Tests
             {
                 Assert.Equal(
                     new[] { "FUL-7001|OVA-1001|2028-06-30|100", "FUL-7002|OVD-2002|2028-01-31|100" },
-                    Lines(server.Run("Get-LicRenewals " + A + " | ForEach-Object { $_.FulfillmentId, $_.SerialNumber, $_.SubscriptionAdvantage.ToString('yyyy-MM-dd'), $_.Quantity -join '|' }")));
+                    server.RunLines("Get-LicRenewals " + A + " | ForEach-Object { $_.FulfillmentId, $_.SerialNumber, $_.SubscriptionAdvantage.ToString('yyyy-MM-dd'), $_.Quantity -join '|' }"));
 
                 server.Run("Install-LicRenewals " + A + " -FulfillmentID FUL-7001");
                 Assert.Equal("FUL-7002", server.Run("(Get-LicRenewals " + A + ").FulfillmentId"));

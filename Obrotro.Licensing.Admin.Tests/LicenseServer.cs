@@ -50,6 +50,12 @@ namespace Obrotro.Licensing.Admin.Tests
             }
         }
 
+        /// <summary>Runs a script and returns its output lines</summary>
+        public string[] RunLines(string script)
+        {
+            return Run(script).Replace("\r", string.Empty).Split('\n');
+        }
+
         /// <summary>Runs a command that must fail and returns the status it failed with</summary>
         public string Error(string command)
         {

@@ -22,3 +22,17 @@
 "?WSLFreeLicFulfillments@@YAXPAVWSLServiceClient@@@Z" = WSLFreeLicFulfillments;
 "?WSLInstallLicRenewals@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W@Z" = WSLInstallLicRenewals;
 "?WSLRemoveLasActivation@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W1@Z" = WSLRemoveLasActivation;
+"?WSLGetAlerts@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PAPAULicAlerts@@PB_W2H2W4ANNOYANCEREQUESTER@@W4WSLLocale@@@Z" = WSLGetAlerts;
+"?WSLFreeAlerts@@YAXPAVWSLServiceClient@@@Z" = WSLFreeAlerts;
+"?WSLGetLicLocalizedNames@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@W4WSLLocale@@PAPAULicenseLocalizedInfo@@@Z" = WSLGetLicLocalizedNames;
+"?WSLFreeLicLocalizedNames@@YAXPAVWSLServiceClient@@@Z" = WSLFreeLicLocalizedNames;
+"?WSLGetConfigUsageSample@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PAUConfigUsageSample@@@Z" = WSLGetConfigUsageSample;
+"?WSLSetConfigUsageSample@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@HHH@Z" = WSLSetConfigUsageSample;
+"?WSLGetLicenseUsageDetails@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_WPAPAUUsageDetails@@@Z" = WSLGetLicenseUsageDetails;
+"?WSLFreeLicenseUsageDetails@@YAXPAVWSLServiceClient@@@Z" = WSLFreeLicenseUsageDetails;
+"?WSLGetHistoricalUsage@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W1PAUProduct@@H1PAPAUHistoricalUsage@@@Z" = WSLGetHistoricalUsage;
+"?WSLFreeHistoricalUsage@@YAXPAVWSLServiceClient@@@Z" = WSLFreeHistoricalUsage;
+"?WSLGetCEIPOption@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@AAW4WSLCEIPOption@@@Z" = WSLGetCEIPOption;
+"?WSLSetCEIPOption@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@W4WSLCEIPOption@@@Z" = WSLSetCEIPOption;
+"?WSLSetSARenewalConfigOptions@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@H@Z" = WSLSetSARenewalConfigOptions;
+"?WSLGetSARenewalConfigOptions@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@AAH@Z" = WSLGetSARenewalConfigOptions;

@@ -42,13 +42,17 @@ enum
 static const char *PRIVILEGES[] = { "None", "Admin", "AdminReadonly", "AdminGroup", "AdminGroupReadonly", NULL };
 static const char *LOCALES[] = { "en", "de", "es", "fr", "ja", "zh-CN", "zh-TW", NULL };
 static const char *PORT_KEYS[] = { NULL, "vd_port", "lac_port", "wsl_port" };
+static const char *CEIP_OPTIONS[] = { "Unknown", "None", "Unidentified", "Diagnostic", NULL };
+static const char *SA_RENEWAL_OPTIONS[] = { "Notify", "Install", "Manual", NULL };
+static const char *MODEL_TYPES[] = { "User", "Device", "Concurrent", "Unknown", NULL };
+static const char *ALERT_LEVELS[] = { "Alarm", "Alert", "Info", NULL };
 
 /* ---------- memory: one arena a kind of answer, per handle ---------- */
 
 enum
 {
     MEM_ADDRESS, MEM_CERTIFICATE, MEM_SERVERINFO, MEM_CAPABILITY, MEM_PRIVILEGE, MEM_USERS, MEM_INVENTORY,
-    MEM_LAS_INVENTORY, MEM_ENTITLEMENTS, MEM_FULFILLMENTS, MEM_KINDS
+    MEM_LAS_INVENTORY, MEM_ENTITLEMENTS, MEM_FULFILLMENTS, MEM_USAGE, MEM_HISTORY, MEM_ALERTS, MEM_NAMES, MEM_KINDS
 };
 
 typedef struct Block
@@ -265,6 +269,27 @@ static const char *setting(const char *key)
     }
     free_records(&records);
     return value;
+}
+
+static int change_setting(const char *key, const char *value)
+{
+    char line[1024];
+    size_t n = strlen(key);
+    Records records = read_records("server.txt");
+    snprintf(line, sizeof line, "%s=%s", key, value);
+    int found = 0;
+    for (int i = 0; i < records.count; i++)
+        if (strncmp(records.line[i], key, n) == 0 && records.line[i][n] == '=')
+        {
+            free(records.line[i]);
+            records.line[i] = strdup(line);
+            found = 1;
+        }
+    if (!found)
+        add_record(&records, line);
+    int status = write_records("server.txt", &records);
+    free_records(&records);
+    return status;
 }
 
 /* ---------- accounts ---------- */
@@ -1002,4 +1027,425 @@ int WSLInstallLicRenewals(Client *client, const wch *fulfillment_id)
     free_records(&fulfillments);
     free(id);
     return status;
+}
+
+/* ---------- configuration ---------- */
+
+typedef struct
+{
+    uint8_t Enabled;
+    int PollingInterval;
+    int RetentionPeriod;
+    wch EarliestSampleDate[100];
+    wch LatestSampleDate[100];
+} ConfigUsageSample;
+
+/* the times of the earliest and the latest stored usage sample (samples.txt: time|product-edition-model|...) */
+static void sample_span(char *earliest, char *latest, size_t size)
+{
+    Records samples = read_records("samples.txt");
+    earliest[0] = latest[0] = 0;
+    for (int i = 0; i < samples.count; i++)
+    {
+        char *field[2];
+        fields(samples.line[i], field, 2);
+        if (!earliest[0] || strcmp(field[0], earliest) < 0)
+            snprintf(earliest, size, "%s", field[0]);
+        if (strcmp(field[0], latest) > 0)
+            snprintf(latest, size, "%s", field[0]);
+    }
+    free_records(&samples);
+}
+
+int WSLGetConfigUsageSample(Client *client, ConfigUsageSample *config)
+{
+    if (client->status != OK)
+        return client->status;
+    char earliest[100], latest[100];
+    sample_span(earliest, latest, sizeof earliest);
+    memset(config, 0, sizeof *config);
+    config->Enabled = (uint8_t)atoi(setting("usage_sampling"));
+    config->PollingInterval = atoi(setting("polling_interval"));
+    config->RetentionPeriod = atoi(setting("retention_period"));
+    for (int i = 0; earliest[i]; i++)
+        config->EarliestSampleDate[i] = (unsigned char)earliest[i];
+    for (int i = 0; latest[i]; i++)
+        config->LatestSampleDate[i] = (unsigned char)latest[i];
+    return OK;
+}
+
+/* -1 leaves a value as it is */
+int WSLSetConfigUsageSample(Client *client, int enable, int polling_interval, int retention_period)
+{
+    if (client->status != OK)
+        return client->status;
+    const char *keys[3] = { "usage_sampling", "polling_interval", "retention_period" };
+    int values[3] = { enable, polling_interval, retention_period }, status = OK;
+    for (int i = 0; i < 3 && status == OK; i++)
+    {
+        char value[32];
+        snprintf(value, sizeof value, "%d", values[i]);
+        if (values[i] != -1)
+            status = change_setting(keys[i], value);
+    }
+    return status;
+}
+
+int WSLGetCEIPOption(Client *client, int *option)
+{
+    if (client->status != OK)
+        return client->status;
+    *option = index_of(CEIP_OPTIONS, setting("ceip_option"));
+    return OK;
+}
+
+int WSLSetCEIPOption(Client *client, int option)
+{
+    if (client->status != OK)
+        return client->status;
+    return option >= 1 && option <= 3 ? change_setting("ceip_option", CEIP_OPTIONS[option]) : INVALID_CEIP_OPTION;
+}
+
+int WSLGetSARenewalConfigOptions(Client *client, int *option)
+{
+    if (client->status != OK)
+        return client->status;
+    *option = index_of(SA_RENEWAL_OPTIONS, setting("sa_renewal_option"));
+    return OK;
+}
+
+int WSLSetSARenewalConfigOptions(Client *client, int option)
+{
+    if (client->status != OK)
+        return client->status;
+    return option >= 0 && option <= 2 ? change_setting("sa_renewal_option", SA_RENEWAL_OPTIONS[option]) : ERROR;
+}
+
+/* ---------- usage ---------- */
+
+typedef struct UsageDetails
+{
+    wch *PEM;
+    int Modeltype;
+    wch *SADate;
+    wch *Name;
+    struct UsageDetails *next;
+} UsageDetails;
+
+/* usage.txt: product-edition-model|model type (User, Device, Concurrent)|SA date|name */
+int WSLGetLicenseUsageDetails(Client *client, const wch *pem, UsageDetails **list)
+{
+    if (client->status != OK)
+        return client->status;
+    char *product = narrow(pem);
+    Records usages = read_records("usage.txt");
+    UsageDetails **tail = list;
+    *list = NULL;
+    for (int i = 0; i < usages.count; i++)
+    {
+        char *field[4];
+        fields(usages.line[i], field, 4);
+        if (strcmp(field[0], product) != 0)
+            continue;
+        UsageDetails *usage = client_alloc(client, MEM_USAGE, sizeof(UsageDetails));
+        usage->PEM = widen(client, MEM_USAGE, field[0]);
+        usage->Modeltype = index_of(MODEL_TYPES, field[1]);
+        usage->SADate = widen(client, MEM_USAGE, field[2]);
+        usage->Name = widen(client, MEM_USAGE, field[3]);
+        *tail = usage;
+        tail = &usage->next;
+    }
+    free_records(&usages);
+    free(product);
+    return *list ? OK : NO_USAGE;
+}
+
+void WSLFreeLicenseUsageDetails(Client *client)
+{
+    client_free(client, MEM_USAGE);
+}
+
+typedef struct
+{
+    wch *Name;
+    wch *Edition;
+    wch *Model;
+} Product;
+
+typedef struct
+{
+    wch *ProductEditionModel;
+    wch *SubscriptionAdvantageDate;
+    wch *ExpirationDate;
+    wch *LicenseSerialNos;
+    wch *VendorString;
+    wch *LicenseType;
+    wch *Notices;
+    wch *StartDates;
+    wch *LicenseIssueDate;
+} LicensePool;
+
+typedef struct UsageSample
+{
+    wch *datetime;
+    int AvailableLicensesIncludingDraft;
+    int OverdraftLicenses;
+    int count;
+    struct UsageSample *next;
+} UsageSample;
+
+typedef struct LicPoolUsage
+{
+    LicensePool *LicPool;
+    UsageSample *UsageSampleHead;
+    struct LicPoolUsage *next;
+} LicPoolUsage;
+
+typedef struct
+{
+    wch *LSVersion;
+    wch *Mac_Address;
+    wch *EarliestDateOfSample;
+    wch *MostRecentDateOfSample;
+    LicPoolUsage *licensePoolUsageHead;
+} HistoricalUsage;
+
+static int matches(const wch *pattern, const char *value)
+{
+    char *wanted = narrow(pattern);
+    int match = strcmp(wanted, "*") == 0 || strcmp(wanted, value) == 0;
+    free(wanted);
+    return match;
+}
+
+static const char *mac_address(void)
+{
+    static char mac[64];
+    struct ifaddrs *list, *entry;
+    snprintf(mac, sizeof mac, "00:00:00:00:00:00");
+    if (getifaddrs(&list) != 0)
+        return mac;
+    for (entry = list; entry; entry = entry->ifa_next)
+    {
+        char path[512];
+        FILE *file;
+        snprintf(path, sizeof path, "/sys/class/net/%s/address", entry->ifa_name);
+        if (strcmp(entry->ifa_name, "lo") != 0 && (file = fopen(path, "r")))
+        {
+            if (fgets(mac, sizeof mac, file))
+                mac[strcspn(mac, "\n")] = 0;
+            fclose(file);
+            break;
+        }
+    }
+    freeifaddrs(list);
+    return mac;
+}
+
+/* pools.txt: product-edition-model|SA date|expiry dates split by spaces|serial numbers|vendor string|license type|notices|start dates|issue date
+   samples.txt: time (yyyy-MM-ddTHH:mm:ssZ)|product-edition-model|available including overdraft|overdraft|count */
+int WSLGetHistoricalUsage(Client *client, const wch *start_date, const wch *end_date, Product *products, int product_count,
+                          const wch *subscription_advantage_date, HistoricalUsage **result)
+{
+    if (client->status != OK)
+        return client->status;
+    char *start = narrow(start_date), *end = narrow(end_date), earliest[100], latest[100];
+    Records pools = read_records("pools.txt"), samples = read_records("samples.txt");
+    sample_span(earliest, latest, sizeof earliest);
+    HistoricalUsage *usage = client_alloc(client, MEM_HISTORY, sizeof(HistoricalUsage));
+    usage->LSVersion = widen(client, MEM_HISTORY, setting("ls_version"));
+    usage->Mac_Address = widen(client, MEM_HISTORY, mac_address());
+    usage->EarliestDateOfSample = widen(client, MEM_HISTORY, earliest);
+    usage->MostRecentDateOfSample = widen(client, MEM_HISTORY, latest);
+    LicPoolUsage **tail = &usage->licensePoolUsageHead;
+    char *(*sample_field)[5] = calloc(samples.count + 1, sizeof *sample_field);
+    for (int i = 0; i < samples.count; i++)
+        fields(samples.line[i], sample_field[i], 5);
+    for (int i = 0; i < pools.count; i++)
+    {
+        char *field[9], pem[1024];
+        fields(pools.line[i], field, 9);
+        snprintf(pem, sizeof pem, "%s", field[0]);
+        char *part[3];
+        part[0] = strtok(pem, "_");
+        part[1] = strtok(NULL, "_");
+        part[2] = strtok(NULL, "_");
+        int wanted = 0;
+        for (int p = 0; p < product_count && part[2]; p++)
+            wanted |= matches(products[p].Name, part[0]) && matches(products[p].Edition, part[1]) && matches(products[p].Model, part[2]);
+        if (!wanted)
+            continue;
+        LicPoolUsage *pool_usage = client_alloc(client, MEM_HISTORY, sizeof(LicPoolUsage));
+        LicensePool *pool = client_alloc(client, MEM_HISTORY, sizeof(LicensePool));
+        wch **names = (wch **)pool;
+        for (int f = 0; f < 9; f++)
+            names[f] = widen(client, MEM_HISTORY, field[f]);
+        pool_usage->LicPool = pool;
+        UsageSample **sample_tail = &pool_usage->UsageSampleHead;
+        for (int s = 0; s < samples.count; s++)
+        {
+            /* the sample's fields: time, product-edition-model, available, overdraft, count */
+            char **sample_line = sample_field[s];
+            if (strcmp(sample_line[1], field[0]) != 0 || (*start && strcmp(sample_line[0], start) < 0) || (*end && strcmp(sample_line[0], end) > 0))
+                continue;
+            UsageSample *sample = client_alloc(client, MEM_HISTORY, sizeof(UsageSample));
+            sample->datetime = widen(client, MEM_HISTORY, sample_line[0]);
+            sample->AvailableLicensesIncludingDraft = atoi(sample_line[2]);
+            sample->OverdraftLicenses = atoi(sample_line[3]);
+            sample->count = atoi(sample_line[4]);
+            *sample_tail = sample;
+            sample_tail = &sample->next;
+        }
+        *tail = pool_usage;
+        tail = &pool_usage->next;
+    }
+    free(sample_field);
+    free_records(&pools);
+    free_records(&samples);
+    free(start);
+    free(end);
+    *result = usage;
+    return OK;
+}
+
+void WSLFreeHistoricalUsage(Client *client)
+{
+    client_free(client, MEM_HISTORY);
+}
+
+/* ---------- alerts ---------- */
+
+typedef struct AlertMessage
+{
+    wch *TypeCode;
+    int Level;
+    int Priority;
+    wch *DescriptionTitle;
+    wch *DescriptionDetail;
+    wch *DescriptionAction;
+    struct AlertMessage *next;
+} AlertMessage;
+
+typedef struct
+{
+    wch *PEM;
+    wch *BurninDate;
+    wch *Metadata;
+    int FilterThreshold;
+    int AnnoyanceRequester;
+    AlertMessage *alertmsgs;
+} Alerts;
+
+/* alerts.txt: product-edition-model|type code|level (Alarm, Alert, Info)|priority|title|detail|action */
+int WSLGetAlerts(Client *client, Alerts **result, const wch *pem, const wch *burnin_date, int filter_threshold,
+                 const wch *metadata, int annoyance_requester, int locale)
+{
+    if (client->status != OK)
+        return client->status;
+    char *product = narrow(pem), *date = narrow(burnin_date), *data = narrow(metadata);
+    Records messages = read_records("alerts.txt"), names = read_records("names.txt");
+    Alerts *alerts = client_alloc(client, MEM_ALERTS, sizeof(Alerts));
+    alerts->PEM = widen(client, MEM_ALERTS, product);
+    alerts->BurninDate = widen(client, MEM_ALERTS, date);
+    alerts->Metadata = widen(client, MEM_ALERTS, data);
+    alerts->FilterThreshold = filter_threshold;
+    alerts->AnnoyanceRequester = annoyance_requester;
+    AlertMessage **tail = &alerts->alertmsgs;
+    for (int i = 0; i < messages.count; i++)
+    {
+        char *field[7];
+        fields(messages.line[i], field, 7);
+        if (strcmp(field[0], product) != 0 || atoi(field[3]) > filter_threshold)
+            continue;
+        AlertMessage *message = client_alloc(client, MEM_ALERTS, sizeof(AlertMessage));
+        message->TypeCode = widen(client, MEM_ALERTS, field[1]);
+        message->Level = index_of(ALERT_LEVELS, field[2]);
+        message->Priority = atoi(field[3]);
+        message->DescriptionTitle = localized(client, MEM_ALERTS, &names, locale, field[4]);
+        message->DescriptionDetail = localized(client, MEM_ALERTS, &names, locale, field[5]);
+        message->DescriptionAction = localized(client, MEM_ALERTS, &names, locale, field[6]);
+        *tail = message;
+        tail = &message->next;
+    }
+    free_records(&messages);
+    free_records(&names);
+    free(product);
+    free(date);
+    free(data);
+    *result = alerts;
+    return OK;
+}
+
+void WSLFreeAlerts(Client *client)
+{
+    client_free(client, MEM_ALERTS);
+}
+
+/* ---------- localized names ---------- */
+
+typedef struct FeatureLocalizedInfo
+{
+    wch *FeatureName;
+    wch *ProductNameandEdition;
+    wch *ModelName;
+    wch *Version;
+    struct FeatureLocalizedInfo *next;
+} FeatureLocalizedInfo;
+
+typedef struct LicenseTypeLocalizedInfo
+{
+    wch *TypeName;
+    wch *FriendlyName;
+    wch *Version;
+    struct LicenseTypeLocalizedInfo *next;
+} LicenseTypeLocalizedInfo;
+
+typedef struct
+{
+    FeatureLocalizedInfo *Features;
+    LicenseTypeLocalizedInfo *LicenseTypes;
+} LocalizedNames;
+
+/* features.txt: feature|product and edition|model|version; license_types.txt: type|version; names in the locale from names.txt */
+int WSLGetLicLocalizedNames(Client *client, int locale, LocalizedNames **result)
+{
+    if (client->status != OK)
+        return client->status;
+    Records features = read_records("features.txt"), types = read_records("license_types.txt"), names = read_records("names.txt");
+    LocalizedNames *localized_names = client_alloc(client, MEM_NAMES, sizeof(LocalizedNames));
+    FeatureLocalizedInfo **feature_tail = &localized_names->Features;
+    LicenseTypeLocalizedInfo **type_tail = &localized_names->LicenseTypes;
+    for (int i = 0; i < features.count; i++)
+    {
+        char *field[4];
+        fields(features.line[i], field, 4);
+        FeatureLocalizedInfo *feature = client_alloc(client, MEM_NAMES, sizeof(FeatureLocalizedInfo));
+        feature->FeatureName = widen(client, MEM_NAMES, field[0]);
+        feature->ProductNameandEdition = localized(client, MEM_NAMES, &names, locale, field[1]);
+        feature->ModelName = localized(client, MEM_NAMES, &names, locale, field[2]);
+        feature->Version = widen(client, MEM_NAMES, field[3]);
+        *feature_tail = feature;
+        feature_tail = &feature->next;
+    }
+    for (int i = 0; i < types.count; i++)
+    {
+        char *field[2];
+        fields(types.line[i], field, 2);
+        LicenseTypeLocalizedInfo *type = client_alloc(client, MEM_NAMES, sizeof(LicenseTypeLocalizedInfo));
+        type->TypeName = widen(client, MEM_NAMES, field[0]);
+        type->FriendlyName = localized(client, MEM_NAMES, &names, locale, field[0]);
+        type->Version = widen(client, MEM_NAMES, field[1]);
+        *type_tail = type;
+        type_tail = &type->next;
+    }
+    free_records(&features);
+    free_records(&types);
+    free_records(&names);
+    *result = localized_names;
+    return OK;
+}
+
+void WSLFreeLicLocalizedNames(Client *client)
+{
+    client_free(client, MEM_NAMES);
 }

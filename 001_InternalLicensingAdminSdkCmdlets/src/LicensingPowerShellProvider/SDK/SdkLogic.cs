@@ -443,7 +443,7 @@ namespace Obrotro.Licensing.Admin.SDK
             using ( new ProfileTracer(GetType() + ".GetAlerts") )
             {
                 WSL.LOCALE curlocale = WSL.LOCALE.LOCALE_EN;
-                switch (locale.Substring(0, 2).ToUpper())
+                switch (locale.PadRight(2).Substring(0, 2).ToUpper())
                 {
                     case "ES":
                         curlocale = WSL.LOCALE.LOCALE_ES;
@@ -813,7 +813,7 @@ namespace Obrotro.Licensing.Admin.SDK
                 wslLocalizedNames = null;
                 WSL.LOCALE curlocale = WSL.LOCALE.LOCALE_EN;
 
-                switch (locale.Substring(0, 2).ToUpper())
+                switch (locale.PadRight(2).Substring(0, 2).ToUpper())
                 {
                     case "ES":
                         curlocale = WSL.LOCALE.LOCALE_ES;

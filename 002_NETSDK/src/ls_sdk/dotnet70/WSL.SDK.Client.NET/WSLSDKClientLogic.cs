@@ -1398,6 +1398,7 @@ namespace WSL.SDK.Client
                                 licUsage.LicPool.VendorString = licpvt.VendorString;
                                 licUsage.LicPool.LicenseType = licpvt.LicenseType;
                                 licUsage.LicPool.Notices = licpvt.Notices;
+                                licUsage.LicPool.StartDates = licpvt.StartDates;
                                 licUsage.LicPool.LicenseIssueDate = licpvt.LicenseIssueDate;
 
                                 string[] licExpairyList = (licpvt.ExpirationDate).Split(' ');       //split multiple dates of an license pool
