@@ -12,18 +12,16 @@ namespace Obrotro.Diagnostics
     }
 
     /// <summary>
-    /// Names a tracing module and its identifier
+    /// Names a tracing module; the guid identifies it to the maker's trace tools
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class TracingModuleAttribute : Attribute
     {
         public string Name { get; private set; }
-        public Guid Id { get; private set; }
 
         public TracingModuleAttribute(string name, string guid)
         {
             Name = name;
-            Id = new Guid(guid);
         }
     }
 
@@ -52,7 +50,7 @@ namespace Obrotro.Diagnostics
 
         private static string Format(string format, object[] args)
         {
-            return args == null || args.Length == 0 ? format : string.Format(CultureInfo.InvariantCulture, format, args);
+            return args.Length == 0 ? format : string.Format(CultureInfo.InvariantCulture, format, args);
         }
     }
 }
