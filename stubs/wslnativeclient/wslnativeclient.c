@@ -644,12 +644,17 @@ typedef struct
     wch *LocalizedLicenseModel;
 } PoolNames;
 
-typedef struct Inventory
+typedef struct
 {
-    PoolNames names;
     int InUse;
     int Available;
     int Overdraft;
+} PoolCounts;
+
+typedef struct Inventory
+{
+    PoolNames names;
+    PoolCounts counts;
     struct Inventory *next;
 } Inventory;
 
@@ -657,9 +662,7 @@ typedef struct LasInventory
 {
     PoolNames names;
     wch *VendorString;
-    int InUse;
-    int Available;
-    int Overdraft;
+    PoolCounts counts;
     struct LasInventory *next;
 } LasInventory;
 
@@ -682,7 +685,7 @@ static wch *localized(Client *client, int kind, Records *names, int locale, cons
 }
 
 /* field: product|edition|model|type|SA date|expiry|in use|available|overdraft */
-static void fill_pool(Client *client, int kind, PoolNames *pool, int *counts, char **field, Records *names, int locale)
+static void fill_pool(Client *client, int kind, PoolNames *pool, PoolCounts *counts, char **field, Records *names, int locale)
 {
     pool->ProductName = widen(client, kind, field[0]);
     pool->LocalizedProductName = localized(client, kind, names, locale, field[0]);
@@ -694,8 +697,9 @@ static void fill_pool(Client *client, int kind, PoolNames *pool, int *counts, ch
     pool->LocalizedLicenseType = localized(client, kind, names, locale, field[3]);
     pool->SADate = widen(client, kind, field[4]);
     pool->ExpirationDate = widen(client, kind, field[5]);
-    for (int i = 0; i < 3; i++)
-        counts[i] = atoi(field[6 + i]);
+    counts->InUse = atoi(field[6]);
+    counts->Available = atoi(field[7]);
+    counts->Overdraft = atoi(field[8]);
 }
 
 /* inventory.txt: product|edition|model|type|SA date (yyyy.MMdd)|expiry (dd-MMM-yyyy)|in use|available|overdraft|serial number */
@@ -718,7 +722,7 @@ int WSLGetInventory(Client *client, Inventory **list, uint8_t check_same_serial_
         if (seen)
             continue;
         Inventory *pool = client_alloc(client, MEM_INVENTORY, sizeof(Inventory));
-        fill_pool(client, MEM_INVENTORY, &pool->names, &pool->InUse, field, &names, locale);
+        fill_pool(client, MEM_INVENTORY, &pool->names, &pool->counts, field, &names, locale);
         *tail = pool;
         tail = &pool->next;
     }
@@ -746,7 +750,7 @@ int WSLGetLasInventory(Client *client, LasInventory **list, int locale)
         char *field[12];
         fields(pools.line[i], field, 12);
         LasInventory *pool = client_alloc(client, MEM_LAS_INVENTORY, sizeof(LasInventory));
-        fill_pool(client, MEM_LAS_INVENTORY, &pool->names, &pool->InUse, field + 2, &names, locale);
+        fill_pool(client, MEM_LAS_INVENTORY, &pool->names, &pool->counts, field + 2, &names, locale);
         pool->VendorString = widen(client, MEM_LAS_INVENTORY, field[11]);
         *tail = pool;
         tail = &pool->next;
@@ -1277,9 +1281,15 @@ int WSLGetHistoricalUsage(Client *client, const wch *start_date, const wch *end_
             continue;
         LicPoolUsage *pool_usage = client_alloc(client, MEM_HISTORY, sizeof(LicPoolUsage));
         LicensePool *pool = client_alloc(client, MEM_HISTORY, sizeof(LicensePool));
-        wch **names = (wch **)pool;
-        for (int f = 0; f < 9; f++)
-            names[f] = widen(client, MEM_HISTORY, field[f]);
+        pool->ProductEditionModel = widen(client, MEM_HISTORY, field[0]);
+        pool->SubscriptionAdvantageDate = widen(client, MEM_HISTORY, field[1]);
+        pool->ExpirationDate = widen(client, MEM_HISTORY, field[2]);
+        pool->LicenseSerialNos = widen(client, MEM_HISTORY, field[3]);
+        pool->VendorString = widen(client, MEM_HISTORY, field[4]);
+        pool->LicenseType = widen(client, MEM_HISTORY, field[5]);
+        pool->Notices = widen(client, MEM_HISTORY, field[6]);
+        pool->StartDates = widen(client, MEM_HISTORY, field[7]);
+        pool->LicenseIssueDate = widen(client, MEM_HISTORY, field[8]);
         pool_usage->LicPool = pool;
         UsageSample **sample_tail = &pool_usage->UsageSampleHead;
         for (int s = 0; s < samples.count; s++)
