@@ -102,7 +102,7 @@ namespace WSL.SDK.Client
         public static extern STATUS WSLSetCEIPOption(IntPtr obj, CEIPOptionLevel ceipOption);
         
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLGetLicFulfillments@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PAPAUWSLFulfillment@@PAPA_W@Z", CharSet = CharSet.Unicode)]
-        public static extern STATUS WSLGetLicFulfillments(IntPtr obj, out IntPtr fulfillments);
+        public static extern STATUS WSLGetLicFulfillments(IntPtr obj, out IntPtr fulfillments, out IntPtr info);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLFreeLicFulfillments@@YAXPAVWSLServiceClient@@@Z", CharSet = CharSet.Unicode)]
         public static extern STATUS WSLFreeLicFulfillments(IntPtr obj);

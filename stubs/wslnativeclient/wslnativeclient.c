@@ -980,14 +980,15 @@ typedef struct Fulfillment
     struct Fulfillment *next;
 } Fulfillment;
 
-/* fulfillments.txt: id|product|serial number|SA date (yyyy.MMdd)|quantity */
-int WSLGetLicFulfillments(Client *client, Fulfillment **list)
+/* fulfillments.txt: id|product|serial number|SA date (yyyy.MMdd)|quantity; the server has no text to add (*info) */
+int WSLGetLicFulfillments(Client *client, Fulfillment **list, wch **info)
 {
     if (client->status != OK)
         return client->status;
     Records fulfillments = read_records("fulfillments.txt");
     Fulfillment **tail = list;
     *list = NULL;
+    *info = NULL;
     for (int i = 0; i < fulfillments.count; i++)
     {
         char *field[5];

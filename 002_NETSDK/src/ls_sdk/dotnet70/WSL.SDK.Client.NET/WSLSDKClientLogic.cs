@@ -1505,7 +1505,7 @@ namespace WSL.SDK.Client
                         return stat;
                     }
 
-                    stat = NativeCalls.WSLGetLicFulfillments(objPtr, out pData);
+                    stat = NativeCalls.WSLGetLicFulfillments(objPtr, out pData, out IntPtr info);
                     if (stat == STATUS.OK)
                     {
                         List<Fulfillment> list = new List<Fulfillment>();
