@@ -58,6 +58,16 @@ namespace Obrotro.Licensing.Admin.Tests
         }
 
         [Fact]
+        public void CertificateHashCopiedWithSpacesGivesItsBytes()
+        {
+            using (var server = new LicenseServer())
+            {
+                Assert.Equal("0A-1B-FF", server.Run(
+                    "$a = @('0a 1B FF', $null); (Get-Command Get-LicCertificate).ImplementingType.Assembly.GetType('WSL.SDK.Client.Utility').GetMethod('stringHashToByteHash').Invoke($null, $a) | Out-Null; [BitConverter]::ToString($a[1])"));
+            }
+        }
+
+        [Fact]
         public void ServerInfoComesFromTheData()
         {
             using (var server = new LicenseServer())

@@ -31,6 +31,7 @@ namespace WSL.SDK.Client
                 numberConv['e'] = 0xe; numberConv['f'] = 0xf;
                 numberConv[' '] = 0x20;
 
+                strHash = strHash.Replace(" ", string.Empty); // a hash copied with spaces between the byte pairs
                 char[] strHashArray = strHash.ToCharArray();
                 int byteHashIndex = 0;
                 int arrayLen = strHash.Length;
