@@ -104,7 +104,7 @@ namespace Obrotro.Licensing.Admin.Tests
                 Assert.Equal(new[] { "Full", "Full" }, server.RunLines(report));
 
                 server.Run("Remove-LicAdministrator " + A + " -Account '" + caller + "'");
-                Assert.Equal(new[] { "None", "Full" }, server.RunLines(report));
+                Assert.Equal(new[] { "None", "None" }, server.RunLines(report));
             }
         }
     }

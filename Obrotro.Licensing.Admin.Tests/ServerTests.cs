@@ -97,7 +97,7 @@ namespace Obrotro.Licensing.Admin.Tests
                 Assert.Equal("ReadOnly", server.Run("(Get-LicEffectivePermission " + LicenseServer.Address + " -Credentials " + Daemon + ").Permissions"));
                 Assert.Equal("ReadOnly", server.Run(
                     "$hash = (Get-LicCertificate " + LicenseServer.Address + ").CertHash; (Get-LicEffectivePermission " + LicenseServer.Address + " -CertHash $hash -Credentials " + Daemon + ").Permissions"));
-                Assert.Equal("Full", server.Run("(Get-LicEffectivePermission " + LicenseServer.Address + ").Permissions"));
+                Assert.Equal("None", server.Run("(Get-LicEffectivePermission " + LicenseServer.Address + ").Permissions"));
             }
         }
 

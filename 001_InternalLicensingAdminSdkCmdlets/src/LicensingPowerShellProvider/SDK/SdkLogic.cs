@@ -117,7 +117,7 @@ namespace Obrotro.Licensing.Admin.SDK
                         permission = new WSLPermission();
                         permission.Permissions = (serverInfo.UserPrivilege == WSL.PRIVILEGE.AdminReadonly ||
                                                   serverInfo.UserPrivilege == WSL.PRIVILEGE.AdminGroupReadonly) ?
-                                                  PermissionLevel.ReadOnly : PermissionLevel.Full;
+                                                  PermissionLevel.ReadOnly : serverInfo.UserPrivilege == WSL.PRIVILEGE.None ? PermissionLevel.None : PermissionLevel.Full;
                     }
                     else
                     {
