@@ -170,6 +170,7 @@ namespace Obrotro.Licensing.Admin.Tests
                 Assert.Equal(
                     new[] { "FUL-7001|OVA-1001|2028-06-30|100", "FUL-7002|OVD-2002|2028-01-31|100" },
                     server.RunLines("Get-LicRenewals " + A + " | ForEach-Object { $_.FulfillmentId, $_.SerialNumber, $_.SubscriptionAdvantage.ToString('yyyy-MM-dd'), $_.Quantity -join '|' }"));
+                Assert.Equal("FUL-7001,FUL-7002", server.Run("('" + A + "' | Get-LicRenewals).FulfillmentId -join ','"));
 
                 server.Run("Install-LicRenewals " + A + " -FulfillmentID FUL-7001");
                 Assert.Equal("FUL-7002", server.Run("(Get-LicRenewals " + A + ").FulfillmentId"));

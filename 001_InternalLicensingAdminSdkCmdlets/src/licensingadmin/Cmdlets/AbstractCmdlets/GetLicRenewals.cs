@@ -10,7 +10,7 @@ namespace Obrotro.Licensing.Admin.Cmdlets
         [Parameter(Mandatory = true, Position = 0, ValueFromPipeline = true)]
         public string AdminAddress { get; set; }
 
-        [Parameter(Mandatory = false, ValueFromPipeline = true)]
+        [Parameter(Mandatory = false)]
         public string CertHash { set; get; }
 
         [Parameter(Mandatory = false)]
