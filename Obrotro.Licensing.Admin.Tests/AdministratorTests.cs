@@ -59,6 +59,10 @@ namespace Obrotro.Licensing.Admin.Tests
 
                 server.Run("Set-LicAdministrator " + A + " -Account licensing-operators -Group -ReadOnly | Out-Null");
                 Assert.Contains("OBROTRO\\licensing-operators||True|ReadOnly", List(server));
+
+                server.Run("New-LicAdministrator " + A + " -Account sys -Group | Out-Null");
+                Assert.Equal("S-1-22-2-3|True|ReadOnly", server.Run("$u = Set-LicAdministrator " + A + " -AccountSid S-1-22-2-3 -Group -ReadOnly; $u.AccountSid, $u.Group, $u.Permissions -join '|'"));
+                Assert.Contains("OBROTRO\\sys|S-1-22-2-3|True|ReadOnly", List(server));
             }
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for System.DirectoryServices.AccountManagement (Active Directory), which works on Windows only.
-// Its directory is this machine's local accounts in /etc/passwd: the account with uid N has the SID S-1-22-1-N.
+// Its directory is this machine's local accounts: the user with uid N in /etc/passwd has the SID S-1-22-1-N,
+// the group with gid N in /etc/group the SID S-1-22-2-N.
 using System.IO;
 using System.Linq;
 
@@ -33,23 +34,27 @@ namespace System.DirectoryServices.AccountManagement
         }
     }
 
-    public class UserPrincipal : IDisposable
+    public abstract class Principal : IDisposable
     {
-        private const string SidPrefix = "S-1-22-1-";
-
         public string SamAccountName { get; private set; }
 
         public string Sid { get; private set; }
 
-        public static UserPrincipal FindByIdentity(PrincipalContext context, IdentityType identityType, string identityValue)
+        /// <summary>A user or a group; a SID names only one of them</summary>
+        public static Principal FindByIdentity(PrincipalContext context, IdentityType identityType, string identityValue)
+        {
+            return (Principal)UserPrincipal.FindByIdentity(context, identityType, identityValue) ?? GroupPrincipal.FindByIdentity(context, identityType, identityValue);
+        }
+
+        protected static T Find<T>(string accounts, string sidPrefix, IdentityType identityType, string identityValue) where T : Principal, new()
         {
             string name = identityValue.Substring(identityValue.IndexOf('\\') + 1);
-            foreach (string[] entry in File.ReadLines("/etc/passwd").Select(line => line.Split(':')).Where(entry => entry.Length > 2))
+            foreach (string[] entry in File.ReadLines(accounts).Select(line => line.Split(':')).Where(entry => entry.Length > 2))
             {
-                string sid = SidPrefix + entry[2];
+                string sid = sidPrefix + entry[2];
                 if (identityType == IdentityType.Sid ? sid == identityValue : string.Equals(entry[0], name, StringComparison.OrdinalIgnoreCase))
                 {
-                    return new UserPrincipal { SamAccountName = entry[0], Sid = sid };
+                    return new T { SamAccountName = entry[0], Sid = sid };
                 }
             }
 
@@ -58,6 +63,22 @@ namespace System.DirectoryServices.AccountManagement
 
         public void Dispose()
         {
+        }
+    }
+
+    public class UserPrincipal : Principal
+    {
+        public static new UserPrincipal FindByIdentity(PrincipalContext context, IdentityType identityType, string identityValue)
+        {
+            return Find<UserPrincipal>("/etc/passwd", "S-1-22-1-", identityType, identityValue);
+        }
+    }
+
+    public class GroupPrincipal : Principal
+    {
+        public static new GroupPrincipal FindByIdentity(PrincipalContext context, IdentityType identityType, string identityValue)
+        {
+            return Find<GroupPrincipal>("/etc/group", "S-1-22-2-", identityType, identityValue);
         }
     }
 }

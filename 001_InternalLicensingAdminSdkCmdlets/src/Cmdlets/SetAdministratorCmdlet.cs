@@ -45,12 +45,12 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             {
                 try
                 {
-                    UserPrincipal loggedInUser = null;
+                    Principal loggedInUser = null;
                     if (String.IsNullOrEmpty(Account))
                     {
                         using (var pc = new PrincipalContext(ContextType.Domain))
                         {
-                            loggedInUser = UserPrincipal.FindByIdentity(pc, IdentityType.Sid, AccountSid);
+                            loggedInUser = Group.IsPresent ? GroupPrincipal.FindByIdentity(pc, IdentityType.Sid, AccountSid) : UserPrincipal.FindByIdentity(pc, IdentityType.Sid, AccountSid);
                             if (loggedInUser != null)
                             {
                                 Account = loggedInUser.SamAccountName;
@@ -74,12 +74,12 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             {
                 try
                 {
-                    UserPrincipal loggedInUser = null;
+                    Principal loggedInUser = null;
                     if (AccountSid == null)
                     {
                         using (var pc = new PrincipalContext(ContextType.Domain))
                         {
-                            loggedInUser = UserPrincipal.FindByIdentity(pc, IdentityType.SamAccountName, Account);
+                            loggedInUser = Group.IsPresent ? GroupPrincipal.FindByIdentity(pc, IdentityType.SamAccountName, Account) : UserPrincipal.FindByIdentity(pc, IdentityType.SamAccountName, Account);
                             if (loggedInUser != null)
                             {
                                 AccountSid = loggedInUser.Sid.ToString();

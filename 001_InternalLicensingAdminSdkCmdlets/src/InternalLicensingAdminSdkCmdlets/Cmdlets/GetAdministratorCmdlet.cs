@@ -67,14 +67,14 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                     {
                         //get sid of account, when possible
                         administrator.AccountSid = null;   // initialize by setting to null
-                        UserPrincipal acct = null;
+                        Principal acct = null;
                         try
                         {
                             if (administrator.AccountSid == null)
                             {
                                 using (PrincipalContext domain = new PrincipalContext(System.DirectoryServices.AccountManagement.ContextType.Domain))
                                 {
-                                    acct = UserPrincipal.FindByIdentity(domain, IdentityType.SamAccountName, administrator.Account);
+                                    acct = administrator.Group ? GroupPrincipal.FindByIdentity(domain, IdentityType.SamAccountName, administrator.Account) : UserPrincipal.FindByIdentity(domain, IdentityType.SamAccountName, administrator.Account);
                                     if (acct != null)
                                     {
                                         administrator.AccountSid = acct.Sid.ToString();
