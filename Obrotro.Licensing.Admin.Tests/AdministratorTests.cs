@@ -18,10 +18,13 @@ namespace Obrotro.Licensing.Admin.Tests
             using (var server = new LicenseServer())
             {
                 Assert.Equal("S-1-22-1-2", server.Run("(New-LicAdministrator " + A + " -Account bin -ReadOnly).AccountSid"));
-                Assert.Equal("S-1-22-1-3|True|Full", server.Run("$u = New-LicAdministrator " + A + " -Account 'OBROTRO\\sys' -Group; $u.AccountSid, $u.Group, $u.Permissions -join '|'"));
+                Assert.Equal("S-1-22-2-3|True|Full", server.Run("$u = New-LicAdministrator " + A + " -Account 'OBROTRO\\sys' -Group; $u.AccountSid, $u.Group, $u.Permissions -join '|'"));
 
                 Assert.Contains("OBROTRO\\bin|S-1-22-1-2|False|ReadOnly", List(server));
-                Assert.Contains("OBROTRO\\sys|S-1-22-1-3|True|Full", List(server));
+                Assert.Contains("OBROTRO\\sys|S-1-22-2-3|True|Full", List(server));
+
+                server.Run("Get-LicAdministrator " + A + " -AccountSid S-1-22-2-3 | Remove-LicAdministrator " + A);
+                Assert.DoesNotContain("OBROTRO\\sys", List(server));
             }
         }
 

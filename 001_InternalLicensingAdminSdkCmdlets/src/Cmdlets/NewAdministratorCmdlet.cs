@@ -57,12 +57,12 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                     string accountSid = null;
                     try
                     {
-                        UserPrincipal loggedInUser = null;
+                        Principal loggedInUser = null;
                         if (accountSid == null)
                         {
                             using (var pc = new PrincipalContext(ContextType.Domain))
                             {
-                                loggedInUser = UserPrincipal.FindByIdentity(pc, IdentityType.SamAccountName, Account);
+                                loggedInUser = Group.IsPresent ? GroupPrincipal.FindByIdentity(pc, IdentityType.SamAccountName, Account) : UserPrincipal.FindByIdentity(pc, IdentityType.SamAccountName, Account);
                                 if (loggedInUser != null)
                                 {
                                     accountSid = loggedInUser.Sid.ToString();

@@ -40,11 +40,11 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             if (String.IsNullOrEmpty(Account))
             {
                 PrincipalContext pc = null;
-                UserPrincipal loggedInUser = null;
+                Principal loggedInUser = null;
                 try
                 {
                     pc = new PrincipalContext(ContextType.Domain);
-                    loggedInUser = UserPrincipal.FindByIdentity(pc, IdentityType.Sid, AccountSid);
+                    loggedInUser = Principal.FindByIdentity(pc, IdentityType.Sid, AccountSid);
 
                     if (loggedInUser != null)
                     {
