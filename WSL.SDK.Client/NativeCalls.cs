@@ -90,7 +90,7 @@ namespace WSL.SDK.Client
         public static extern void WSLFreeLicenseUsageDetails(IntPtr obj);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLGetHistoricalUsage@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W1PAUProduct@@H1PAPAUHistoricalUsage@@@Z", CharSet = CharSet.Unicode)]
-        public static extern STATUS WSLGetHistoricalUsage(IntPtr obj, string startDate, string endDate, IntPtr productArray, int noOfProducts, string subscriptionAdvantageDate, out IntPtr historcialUsageResult);
+        public static extern STATUS WSLGetHistoricalUsage(IntPtr obj, string startDate, string endDate, IntPtr productArray, int noOfProducts, string subscriptionAdvantageDate, out IntPtr historicalUsageResult);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLFreeHistoricalUsage@@YAXPAVWSLServiceClient@@@Z", CharSet = CharSet.Unicode)]
         public static extern void WSLFreeHistoricalUsage(IntPtr obj);

@@ -7,7 +7,7 @@ namespace Obrotro.Licensing.Admin.SDK.Commands
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.PowerShell", "PS1101:AllCmdletsShouldAcceptPipelineInput", Justification = "Needed")]
     [OutputType(typeof(WSLHistoricalUsage))]
     [Cmdlet(VerbsCommon.Get, "LicHistoricalUsage")]
-    public class GetLicHistoricalUsageCommand : GetHistorcialUsageCmdlet
+    public class GetLicHistoricalUsageCommand : GetHistoricalUsageCmdlet
     {
     }
 }

@@ -10,11 +10,11 @@ using Obrotro.Licensing.Admin.Cmdlets.Base;
 namespace Obrotro.Licensing.Admin.Cmdlets
 {
     /// <summary>
-    /// The Get HistorcialUsage Cmdlet.
+    /// The Get HistoricalUsage Cmdlet.
     /// </summary>
-    public abstract class GetHistorcialUsageCmdlet : BaseCmdlet
+    public abstract class GetHistoricalUsageCmdlet : BaseCmdlet
     {
-        #region Get-HistorcialUsage
+        #region Get-HistoricalUsage
 
         /// <summary>
         /// Gets or sets IP, Name and Port of Licensing Admin Service.
