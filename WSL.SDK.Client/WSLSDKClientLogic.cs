@@ -731,16 +731,16 @@ namespace WSL.SDK.Client
                     {
                         var pvtInv = (LasInventory_pvt)Marshal.PtrToStructure(currPtr, typeof(LasInventory_pvt));
 
-                        var expirationDate = DateTime.ParseExact($"{pvtInv.SADate} 12:00 AM", "yyyy.MMdd hh:mm tt", CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal);
-                        expirationDate = DateTime.SpecifyKind(expirationDate, DateTimeKind.Utc);
+                        var saDate = DateTime.ParseExact($"{pvtInv.SADate} 12:00 AM", "yyyy.MMdd hh:mm tt", CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal);
+                        saDate = DateTime.SpecifyKind(saDate, DateTimeKind.Utc);
 
-                        DateTime? saDate = default;
+                        DateTime? expirationDate = default;
 
                         if (DateTime.TryParseExact(pvtInv.ExpirationDate, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out DateTime tempdate))
                         {
                             tempdate = tempdate.AddDays(1).AddMilliseconds(-1);
                             tempdate = DateTime.SpecifyKind(tempdate, DateTimeKind.Utc);
-                            saDate = tempdate;
+                            expirationDate = tempdate;
                         }
 
                         var inv = new LasInventory
@@ -756,8 +756,8 @@ namespace WSL.SDK.Client
                             LocalizedLicenseModel = pvtInv.LocalizedLicenseModel,
                             LicenseType = pvtInv.LicenseType,
                             LocalizedLicenseType = pvtInv.LocalizedLicenseType,
-                            SADate = expirationDate,
-                            ExpirationDate = saDate,
+                            SADate = saDate,
+                            ExpirationDate = expirationDate,
                             VendorString = pvtInv.VendorString
                         };
 
