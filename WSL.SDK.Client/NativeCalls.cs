@@ -12,7 +12,7 @@ namespace WSL.SDK.Client
         public static extern STATUS WSLGetCertificate(string wslAddress, out IntPtr cert);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLGetServerInfo@@YA?AW4WSL_STATUS@@PB_WPAPAUServerInfo@@@Z", CharSet = CharSet.Unicode)]
-        public static extern STATUS WSLGetServerInfo(string wslAddress, out IntPtr cert);
+        public static extern STATUS WSLGetServerInfo(string wslAddress, out IntPtr serverInfo);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLGetServiceAddedCapability@@YA?AW4WSL_STATUS@@PB_WPAPB_W@Z", CharSet = CharSet.Unicode)]
         public static extern STATUS WSLGetServiceAddedCapability(string wslAddress, out IntPtr capabilities);      

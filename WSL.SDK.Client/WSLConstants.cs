@@ -126,7 +126,7 @@ namespace WSL.SDK.Client
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    internal struct ConfigUsageSAample_pvt
+    internal struct ConfigUsageSample_pvt
     {
         [MarshalAs(UnmanagedType.I1)] 
         public bool Enabled;
@@ -358,7 +358,7 @@ namespace WSL.SDK.Client
         [MarshalAs(UnmanagedType.LPWStr)]
         public string datetime;//   date 
         public int AvailableLicensesIncludingDraft;
-        public int OverdraftLincenses;
+        public int OverdraftLicenses;
         public int count;
         public SDKHandle nextSample;
     };

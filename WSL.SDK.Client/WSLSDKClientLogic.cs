@@ -466,21 +466,21 @@ namespace WSL.SDK.Client
                         IntPtr currPtr = pData;
                         while (currPtr != IntPtr.Zero)
                         {
-                            User_pvt pvtLic = (User_pvt)System.Runtime.InteropServices.Marshal.PtrToStructure(currPtr, typeof(User_pvt));
+                            User_pvt pvtUser = (User_pvt)System.Runtime.InteropServices.Marshal.PtrToStructure(currPtr, typeof(User_pvt));
                             User user = new User();
 
                             string userName = "";
                             string domainName = "";
-                            Utility.splitUserName(pvtLic.name, out userName, out domainName);
+                            Utility.splitUserName(pvtUser.name, out userName, out domainName);
 
                             user.Name = userName;
                             user.Domain = domainName;
-                            user.Privilege = pvtLic.priv;
-                            user.FirstName = pvtLic.firstName;
-                            user.LastName = pvtLic.lastName;
+                            user.Privilege = pvtUser.priv;
+                            user.FirstName = pvtUser.firstName;
+                            user.LastName = pvtUser.lastName;
                             list.Add(user);
 
-                            currPtr = pvtLic.nextUser;
+                            currPtr = pvtUser.nextUser;
                         }
 
                         if (list.Count == 0)
@@ -1045,11 +1045,11 @@ namespace WSL.SDK.Client
                         return stat;
                     }
 
-                    pData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ConfigUsageSAample_pvt)));
+                    pData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ConfigUsageSample_pvt)));
                     stat = NativeCalls.WSLGetConfigUsageSample(objPtr, pData);
                     if (stat == STATUS.OK && pData != IntPtr.Zero)
                     {
-                        var configUsagePvt = (ConfigUsageSAample_pvt)Marshal.PtrToStructure(pData, typeof(ConfigUsageSAample_pvt));
+                        var configUsagePvt = (ConfigUsageSample_pvt)Marshal.PtrToStructure(pData, typeof(ConfigUsageSample_pvt));
                         configUsage.IsEnabled = configUsagePvt.Enabled;
                         configUsage.PollingInterval = configUsagePvt.PollingInterval;
                         configUsage.RetentionPeriod = configUsagePvt.RetentionPeriod;
@@ -1250,17 +1250,17 @@ namespace WSL.SDK.Client
                         IntPtr currPtr = pData;
                         while (currPtr != IntPtr.Zero)
                         {
-                            UsageDetails_pvt pvtLic = (UsageDetails_pvt)System.Runtime.InteropServices.Marshal.PtrToStructure(currPtr, typeof(UsageDetails_pvt));
+                            UsageDetails_pvt pvtUsage = (UsageDetails_pvt)System.Runtime.InteropServices.Marshal.PtrToStructure(currPtr, typeof(UsageDetails_pvt));
                             UsageDetails usage = new UsageDetails();
 
-                            usage.PEM = pvtLic.PEM;
-                            usage.Modeltype = pvtLic.Modeltype;
-                            usage.SADate = pvtLic.SADate;
-                            usage.Name = pvtLic.Name;
+                            usage.PEM = pvtUsage.PEM;
+                            usage.Modeltype = pvtUsage.Modeltype;
+                            usage.SADate = pvtUsage.SADate;
+                            usage.Name = pvtUsage.Name;
 
                             list.Add(usage);
 
-                            currPtr = pvtLic.nextUsage;
+                            currPtr = pvtUsage.nextUsage;
                         }
 
                         usagesList = list.ToArray();
@@ -1401,13 +1401,13 @@ namespace WSL.SDK.Client
                                 licUsage.LicPool.StartDates = licpvt.StartDates;
                                 licUsage.LicPool.LicenseIssueDate = licpvt.LicenseIssueDate;
 
-                                string[] licExpairyList = (licpvt.ExpirationDate).Split(' ');       //split multiple dates of an license pool
-                                licUsage.LicPool.ExpirationDates = new DateTime[licExpairyList.Length];      // create an array to store all the expiry dates of the licpool
+                                string[] licExpiryList = (licpvt.ExpirationDate).Split(' ');       //split multiple dates of an license pool
+                                licUsage.LicPool.ExpirationDates = new DateTime[licExpiryList.Length];      // create an array to store all the expiry dates of the licpool
                                 DateTime tempExpDate;
 
                                 int expIndex = 0;
                                 string[] expFormats = { "dd-MMM-yyyy", "d-MMM-yyyy" };
-                                foreach (var expDate in licExpairyList)
+                                foreach (var expDate in licExpiryList)
                                 {
                                     if (DateTime.TryParseExact(expDate, expFormats, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out tempExpDate))
                                     {
@@ -1442,7 +1442,7 @@ namespace WSL.SDK.Client
                                     }
 
                                     usage.AvailableLicensesIncludingDraft = usagePvt.AvailableLicensesIncludingDraft;
-                                    usage.OverdraftLicenses = usagePvt.OverdraftLincenses;
+                                    usage.OverdraftLicenses = usagePvt.OverdraftLicenses;
                                     usage.Count = usagePvt.count;
                                     licSampleUsagelst.Add(usage);
 
