@@ -473,20 +473,20 @@ namespace Obrotro.Licensing.Admin.SDK
                 LocalTrace.Instance.TraceMsg("Current Locale is {0}", curlocale);
                 WSL.AlertMessages messages = null;
                 WSL.STATUS wslStatus = WSL.STATUS.OK; 
-                WSL.AlertRequest aelrt = new WSL.AlertRequest();
-                aelrt.pem = pem;
-                aelrt.burnindate = SADate;
-                aelrt.filterthreshold = filterThreshold;
-                aelrt.metadata = metadata;
-                aelrt.locale = curlocale;
+                WSL.AlertRequest alertRequest = new WSL.AlertRequest();
+                alertRequest.pem = pem;
+                alertRequest.burnindate = SADate;
+                alertRequest.filterthreshold = filterThreshold;
+                alertRequest.metadata = metadata;
+                alertRequest.locale = curlocale;
                 // Get the alerts.
                 if (null == certHash)
                 {
-                    wslStatus = WSL.WSLClient.getAlerts(wslAddress, aelrt, out messages);
+                    wslStatus = WSL.WSLClient.getAlerts(wslAddress, alertRequest, out messages);
                 }
                 else
                 {
-                    wslStatus = WSL.WSLClient.getAlerts(wslAddress, aelrt, out messages, certHash);
+                    wslStatus = WSL.WSLClient.getAlerts(wslAddress, alertRequest, out messages, certHash);
                 }
                 if (wslStatus == WSL.STATUS.OK)
                 {
@@ -788,9 +788,9 @@ namespace Obrotro.Licensing.Admin.SDK
                     if (wslUsageDetailData != null)
                     {
                         licenseUsageDetailData = new WSLUsageDetails[wslUsageDetailData.GetLength(0)];
-                        foreach (WSL.UsageDetails inventory in wslUsageDetailData)
+                        foreach (WSL.UsageDetails usageDetails in wslUsageDetailData)
                         {
-                            licenseUsageDetailData[i++] = new WSLUsageDetails(inventory);
+                            licenseUsageDetailData[i++] = new WSLUsageDetails(usageDetails);
                         }
                     }
                 }
@@ -893,21 +893,21 @@ namespace Obrotro.Licensing.Admin.SDK
         {
             using (new ProfileTracer(GetType() + ".GetCEIPOption"))
             {
-                WSL.CEIPOption wslConfigUsageDetailData = null;
+                WSL.CEIPOption wslCeipOption = null;
                 ceipOption = null;
                 WSL.STATUS wslStatus = WSL.STATUS.OK;
                 // Get the CEIP option
                 if( null == certHash )
                 {
-                    wslStatus = WSL.WSLClient.getCEIPOption(wslAddress, out wslConfigUsageDetailData);
+                    wslStatus = WSL.WSLClient.getCEIPOption(wslAddress, out wslCeipOption);
                 }
                 else
                 {
-                    wslStatus = WSL.WSLClient.getCEIPOption(wslAddress, out wslConfigUsageDetailData, certHash);
+                    wslStatus = WSL.WSLClient.getCEIPOption(wslAddress, out wslCeipOption, certHash);
                 }
                 if( wslStatus == WSL.STATUS.OK )
                 {
-                    ceipOption = new WSLCEIPOption(wslConfigUsageDetailData);
+                    ceipOption = new WSLCEIPOption(wslCeipOption);
                 }
                 else
                 {
@@ -1042,9 +1042,9 @@ namespace Obrotro.Licensing.Admin.SDK
                 {
                     int i = 0;
                     wslFulfillments = new WSLFulfillment[wslLicFulfillments.GetLength(0)];
-                    foreach (WSL.Fulfillment inventory in wslLicFulfillments)
+                    foreach (WSL.Fulfillment fulfillment in wslLicFulfillments)
                     {
-                        wslFulfillments[i++] = new WSLFulfillment(inventory);
+                        wslFulfillments[i++] = new WSLFulfillment(fulfillment);
                     }
                 }
                 else
