@@ -41,11 +41,11 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 {
                     WriteObject(lasInventory);
                 }
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, string.Format("{0}: Count is {1}", CmdName, result.Length)));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "{0}: Count is {1}", CmdName, result.Length));
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, string.Format("{0}: Failed {1}", CmdName, records)));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "{0}: Failed {1}", CmdName, records));
             }
             return ReturnRecord.CreateRecord(records);
         }

@@ -39,7 +39,7 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             VerboseWriter(
                 sdkStatus == LicensingAdminStatus.Success
                 ? String.Format("{0}: Success", CmdName)
-                : String.Format(CultureInfo.InvariantCulture, String.Format("{0}: Failed {1}", CmdName, sdkStatus)));
+                : String.Format(CultureInfo.InvariantCulture, "{0}: Failed {1}", CmdName, sdkStatus));
 
             return ReturnRecord.CreateRecord(sdkStatus);
         }

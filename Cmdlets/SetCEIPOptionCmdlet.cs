@@ -36,8 +36,7 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 securePass = Credentials.Password;
             }
             LicensingAdminStatus sdkStatus = LicensingAdminStatus.Success;
-            var cmdCEIPOptiontouppercase = CEIPOption.ToUpper();
-            sdkStatus = Sdklogic.SetCEIPOption(AdminAddress, cmdCEIPOptiontouppercase, CertHash, username, securePass);
+            sdkStatus = Sdklogic.SetCEIPOption(AdminAddress, CEIPOption.ToUpper(), CertHash, username, securePass);
             if (sdkStatus == LicensingAdminStatus.Success)
             {
                 VerboseWriter(String.Format(CultureInfo.InvariantCulture, "Set-ConfigUsageSamples: Succeeded  {0}", sdkStatus));

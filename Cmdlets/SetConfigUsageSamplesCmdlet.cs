@@ -49,7 +49,7 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 enableInt = Enable.Value == true ? 1 : 0;
             }
 
-            int pollingIntervalInt = PollingInterval.HasValue ? (int)PollingInterval.Value : -1;
+            int pollingIntervalInt = PollingInterval.HasValue ? PollingInterval.Value : -1;
             LicensingAdminStatus sdkStatus = LicensingAdminStatus.Success;
             if (PollingInterval.HasValue)
             {
@@ -67,7 +67,7 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 }
             }
 
-            int retentionPeriodInt = RetentionPeriod.HasValue ? (int)RetentionPeriod.Value : -1;
+            int retentionPeriodInt = RetentionPeriod.HasValue ? RetentionPeriod.Value : -1;
 
             if ((RetentionPeriod.HasValue) && (retentionPeriodInt < 30) && (retentionPeriodInt > 0))
             {

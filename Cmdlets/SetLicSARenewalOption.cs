@@ -28,7 +28,6 @@ namespace Obrotro.Licensing.Admin.Cmdlets
         {
             VerboseWriter("Set-SARenewalOption: Entry");
             LicensingAdminStatus sdkStatus = LicensingAdminStatus.Success;
-            var SAOptiontouppercase = Option.ToUpper();
             string username = null;
             SecureString securePass = null;
             if (Credentials != null)
@@ -36,7 +35,7 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 username = Credentials.UserName;
                 securePass = Credentials.Password;
             }
-            sdkStatus = Sdklogic.SetSARenewalOption(AdminAddress, SAOptiontouppercase, CertHash, username, securePass);
+            sdkStatus = Sdklogic.SetSARenewalOption(AdminAddress, Option.ToUpper(), CertHash, username, securePass);
             if (sdkStatus == LicensingAdminStatus.Success)
             {
                 VerboseWriter(String.Format(CultureInfo.InvariantCulture, "Set-SARenewalOption: Succeeded  {0}", sdkStatus));
