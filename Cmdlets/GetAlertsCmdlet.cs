@@ -55,20 +55,20 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             var threshold = (null == FilterThreshold) ? (90) : (FilterThreshold.Value);
          
             VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Locale to return {0}", Locale));
-            var records = Sdklogic.GetAlerts(AdminAddress, ProductEditionModel,
+            var sdkStatus = Sdklogic.GetAlerts(AdminAddress, ProductEditionModel,
                                            SADate, threshold,
                                            MetaData, Locale, CertHash, out alertsResponse);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 WriteObject(alertsResponse);
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicAlerts: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicAlerts: Failed {0}", sdkStatus));
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

@@ -28,19 +28,19 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 string username = (Credentials == null) ? (null) : Credentials.UserName;
                 var password = (Credentials == null) ? (null) : Credentials.Password;
              
-                var records = Sdklogic.GetEffectivePermission(
+                var sdkStatus = Sdklogic.GetEffectivePermission(
                     AdminAddress, CertHash, username, password, out result);
 
-                if (records == SDK.LicensingAdminStatus.Success)
+                if (sdkStatus == SDK.LicensingAdminStatus.Success)
                 {
                     WriteObject(result);
                     VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicEffectivePermission: User Permission {0}", result.Permissions));
                 }
                 else
                 {
-                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicEffectivePermission: Failed {0}", records));
+                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicEffectivePermission: Failed {0}", sdkStatus));
                 }
-                return ReturnRecord.CreateRecord(records);
+                return ReturnRecord.CreateRecord(sdkStatus);
             }
             catch (ArgumentException)
             {

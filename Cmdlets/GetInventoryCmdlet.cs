@@ -37,10 +37,10 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             string username = (Credentials == null) ? (null) : Credentials.UserName;
             var password = (Credentials == null) ? (null) : Credentials.Password;
             
-            var records = Sdklogic.GetInventory(AdminAddress, CheckForSameSerialNumber.IsPresent,
+            var sdkStatus = Sdklogic.GetInventory(AdminAddress, CheckForSameSerialNumber.IsPresent,
                                               Locale, CertHash, username, password, out result);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 foreach (var inventory in result)
                 {
@@ -50,10 +50,10 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicInventory: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicInventory: Failed {0}", sdkStatus));
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

@@ -25,20 +25,20 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             if (0 == LicenseServerPort)
                 LicenseServerPort = 27000;
 
-            var records = Sdklogic.GetLocation(LicenseServerAddress, LicenseServerPort, "LAC", out result);
+            var sdkStatus = Sdklogic.GetLocation(LicenseServerAddress, LicenseServerPort, "LAC", out result);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 WriteObject(result);
                 VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicLACLocation: location is {0}", result));
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicLACLocation: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicLACLocation: Failed {0}", sdkStatus));
 
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

@@ -33,9 +33,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             }
             VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Locale to return " + Locale));
             SDK.WSLLasInventory[] result;
-            var records = Sdklogic.GetLasInventory(AdminAddress, Locale, CertHash, Credentials, out result);
+            var sdkStatus = Sdklogic.GetLasInventory(AdminAddress, Locale, CertHash, Credentials, out result);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 foreach (var lasInventory in result)
                 {
@@ -45,9 +45,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "{0}: Failed {1}", CmdName, records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "{0}: Failed {1}", CmdName, sdkStatus));
             }
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

@@ -24,9 +24,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             string username = (Credentials == null) ? (null) : Credentials.UserName;
             var password = (Credentials == null) ? (null) : Credentials.Password;            
 
-            var records = Sdklogic.GetLicFulfillments(AdminAddress, CertHash, username, password, out result);
+            var sdkStatus = Sdklogic.GetLicFulfillments(AdminAddress, CertHash, username, password, out result);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 foreach (var fulfillment in result)
                 {
@@ -36,10 +36,10 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicFulfilments: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicFulfilments: Failed {0}", sdkStatus));
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

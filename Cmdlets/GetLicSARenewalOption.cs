@@ -18,9 +18,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             VerboseWriter("Get-SARenewalOption: Entry");
 
             SDK.WSLSARenewalOption result = null;
-            var records = Sdklogic.GetSARenewalOption(AdminAddress, CertHash, out result);
+            var sdkStatus = Sdklogic.GetSARenewalOption(AdminAddress, CertHash, out result);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 WriteObject(result);
 
@@ -28,10 +28,10 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-SARenewalOption: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-SARenewalOption: Failed {0}", sdkStatus));
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

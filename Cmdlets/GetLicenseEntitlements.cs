@@ -27,9 +27,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             string username = (Credentials == null) ? (null) : Credentials.UserName;
             var password = (Credentials == null) ? (null) : Credentials.Password;
 
-            var records = Sdklogic.GetEntitlements(AdminAddress, AccessCode, CertHash, username, password, out result);
+            var sdkStatus = Sdklogic.GetEntitlements(AdminAddress, AccessCode, CertHash, username, password, out result);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 foreach (var entitlement in result.Entitlements)
                 {
@@ -40,10 +40,10 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicEntitlements: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicEntitlements: Failed {0}", sdkStatus));
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

@@ -30,19 +30,19 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 Locale = Thread.CurrentThread.CurrentCulture.Name;
             }
 
-           var records = Sdklogic.GetLicLocalizedNames(AdminAddress, Locale, CertHash, out nameList);
+           var sdkStatus = Sdklogic.GetLicLocalizedNames(AdminAddress, Locale, CertHash, out nameList);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 WriteObject(nameList);
                 
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "GetLicenseLocalizedNames: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "GetLicenseLocalizedNames: Failed {0}", sdkStatus));
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

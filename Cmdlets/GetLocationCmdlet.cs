@@ -32,20 +32,20 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             if (string.IsNullOrEmpty(AddressType))
                 AddressType = "WSL";
 
-            var records = Sdklogic.GetLocation(LicenseServerAddress, LicenseServerPort, AddressType.ToUpper(), out result); 
+            var sdkStatus = Sdklogic.GetLocation(LicenseServerAddress, LicenseServerPort, AddressType.ToUpper(), out result); 
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 WriteObject(result);
                 VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicLocation: location is {0}", result));
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicLocation: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicLocation: Failed {0}", sdkStatus));
 
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
 
         }
     }

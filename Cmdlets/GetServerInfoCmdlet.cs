@@ -19,9 +19,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             try
             {
                 SDK.WSLServerInfo result;
-                var records = Sdklogic.GetServerInfo(AdminAddress, out result);
+                var sdkStatus = Sdklogic.GetServerInfo(AdminAddress, out result);
 
-                if (records == SDK.LicensingAdminStatus.Success)
+                if (sdkStatus == SDK.LicensingAdminStatus.Success)
                 {
                     WriteObject(result);
                     VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicServerInfo: WSL Version {0},  LS Version {1}",
@@ -29,9 +29,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 }
                 else
                 {
-                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicServerInfo: Failed {0}", records));
+                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicServerInfo: Failed {0}", sdkStatus));
                 }
-                return ReturnRecord.CreateRecord(records);
+                return ReturnRecord.CreateRecord(sdkStatus);
             }
             catch (ArgumentException)
             {

@@ -20,9 +20,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             try
             {
                 List<string> addedCapabilities;
-                var records = Sdklogic.GetServiceAddedCapability(AdminAddress, out addedCapabilities);
+                var sdkStatus = Sdklogic.GetServiceAddedCapability(AdminAddress, out addedCapabilities);
 
-                if (records == SDK.LicensingAdminStatus.Success)
+                if (sdkStatus == SDK.LicensingAdminStatus.Success)
                 {
                     foreach (var addedCapability in addedCapabilities)
                     {
@@ -31,9 +31,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
                 }
                 else
                 {
-                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicServiceAddedCapability: Failed {0}", records));
+                    VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicServiceAddedCapability: Failed {0}", sdkStatus));
                 }
-                return ReturnRecord.CreateRecord(records);
+                return ReturnRecord.CreateRecord(sdkStatus);
             }
             catch (ArgumentException)
             {

@@ -21,9 +21,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             VerboseWriter("Get-LicUsageDetails: Entry");
 
             SDK.WSLUsageDetails[] result = null;
-            var records = Sdklogic.GetUsageDetails(AdminAddress, ProductEditionModel, CertHash, out result);
+            var sdkStatus = Sdklogic.GetUsageDetails(AdminAddress, ProductEditionModel, CertHash, out result);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 if (result != null)
                 {
@@ -36,10 +36,10 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicUsageDetails: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Get-LicUsageDetails: Failed {0}", sdkStatus));
             }
 
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }

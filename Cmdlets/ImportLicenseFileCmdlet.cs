@@ -28,32 +28,32 @@ namespace Obrotro.Licensing.Admin.Cmdlets
         {
             VerboseWriter("Import-LicLicenseFile: Entry");
 
-            SDK.LicensingAdminStatus records = SDK.LicensingAdminStatus.Success;
+            SDK.LicensingAdminStatus sdkStatus = SDK.LicensingAdminStatus.Success;
             if (!File.Exists(FileName))
             {
-                records = SDK.LicensingAdminStatus.FileNotFound;
+                sdkStatus = SDK.LicensingAdminStatus.FileNotFound;
             }
             else if (!IsLicenseFile(FileName))
             {
-                records = SDK.LicensingAdminStatus.InvalidLicenseFileExtension;
+                sdkStatus = SDK.LicensingAdminStatus.InvalidLicenseFileExtension;
             }
             else
             {
                 string username = (Credentials == null) ? (null) : Credentials.UserName;
                 var password = (Credentials == null) ? (null) : Credentials.Password;
 
-                records = Sdklogic.ImportLicenseFile(AdminAddress, FileName, Overwrite.IsPresent, CertHash, username, password);
+                sdkStatus = Sdklogic.ImportLicenseFile(AdminAddress, FileName, Overwrite.IsPresent, CertHash, username, password);
             }
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 VerboseWriter("Import-LicLicenseFile: Success");
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Import-LicenseFile: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "Import-LicenseFile: Failed {0}", sdkStatus));
             }
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
 
         private static bool IsLicenseFile(string ImportFileName)

@@ -26,17 +26,17 @@ namespace Obrotro.Licensing.Admin.Cmdlets
             string username = (Credentials == null) ? (null) : Credentials.UserName;
             var password = (Credentials == null) ? (null) : Credentials.Password;
 
-            var records = Sdklogic.InstallFulfillment(AdminAddress, FulfillmentID, CertHash, username, password);
+            var sdkStatus = Sdklogic.InstallFulfillment(AdminAddress, FulfillmentID, CertHash, username, password);
 
-            if (records == SDK.LicensingAdminStatus.Success)
+            if (sdkStatus == SDK.LicensingAdminStatus.Success)
             {
                 VerboseWriter("InstallLicRenewals: success");
             }
             else
             {
-                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "InstallLicRenewals: Failed {0}", records));
+                VerboseWriter(string.Format(CultureInfo.InvariantCulture, "InstallLicRenewals: Failed {0}", sdkStatus));
             }
-            return ReturnRecord.CreateRecord(records);
+            return ReturnRecord.CreateRecord(sdkStatus);
         }
     }
 }
