@@ -241,9 +241,9 @@ namespace WSL.SDK.Client
                     {
                         // return single string with separator ';'
                         string tmpList = Marshal.PtrToStringUni(pData);
-                        string[] versionstr = tmpList.Split(';');
+                        string[] capabilities = tmpList.Split(';');
 
-                        foreach (string str in versionstr)
+                        foreach (string str in capabilities)
                         {
                             WSLTrace.TraceMsg("CapabilityList: "+str);
                             capabilitylist.Add(str);
@@ -1364,19 +1364,19 @@ namespace WSL.SDK.Client
                         if (stat == STATUS.OK && historicalUsagePvtPtr != IntPtr.Zero)
                         {
                             historicalUsage = new HistoricalUsage();
-                            HistoricalUsage_pvt licUsepvt = (HistoricalUsage_pvt)System.Runtime.InteropServices.Marshal.PtrToStructure(historicalUsagePvtPtr, typeof(HistoricalUsage_pvt));
-                            historicalUsage.LSVersion = licUsepvt.LSVersion;
-                            historicalUsage.MacAddress = licUsepvt.Mac_Address;
-                            WSLTrace.TraceMsg("EarliestDateOfSample historicalusage {0}", licUsepvt.EarliestDateOfSample);
+                            HistoricalUsage_pvt pvtHistoricalUsage = (HistoricalUsage_pvt)System.Runtime.InteropServices.Marshal.PtrToStructure(historicalUsagePvtPtr, typeof(HistoricalUsage_pvt));
+                            historicalUsage.LSVersion = pvtHistoricalUsage.LSVersion;
+                            historicalUsage.MacAddress = pvtHistoricalUsage.Mac_Address;
+                            WSLTrace.TraceMsg("EarliestDateOfSample historicalusage {0}", pvtHistoricalUsage.EarliestDateOfSample);
 
                             DateTime tempDate;
-                            if (DateTime.TryParseExact(licUsepvt.EarliestDateOfSample, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out tempDate))
+                            if (DateTime.TryParseExact(pvtHistoricalUsage.EarliestDateOfSample, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out tempDate))
                             {
                                 historicalUsage.EarliestDateOfSample = tempDate;
                                 historicalUsage.EarliestDateOfSample = DateTime.SpecifyKind(historicalUsage.EarliestDateOfSample.Value, DateTimeKind.Utc);
                             }
 
-                            if (DateTime.TryParseExact(licUsepvt.MostRecentDateOfSample, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out tempDate))
+                            if (DateTime.TryParseExact(pvtHistoricalUsage.MostRecentDateOfSample, "yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out tempDate))
                             {
                                 historicalUsage.MostRecentDateOfSample = tempDate;
                                 historicalUsage.MostRecentDateOfSample = DateTime.SpecifyKind(historicalUsage.MostRecentDateOfSample.Value, DateTimeKind.Utc);
@@ -1384,7 +1384,7 @@ namespace WSL.SDK.Client
 
                             List<LicensePoolUsage> licLicenseUsagelst = new List<LicensePoolUsage>();
 
-                            IntPtr licPoolUsagePtr = licUsepvt.licensePoolUsageHead;
+                            IntPtr licPoolUsagePtr = pvtHistoricalUsage.licensePoolUsageHead;
                             while (licPoolUsagePtr != IntPtr.Zero)  // get license pool list
                             {
                                 LicPoolUsage_pvt licpoolpvt = (LicPoolUsage_pvt)System.Runtime.InteropServices.Marshal.PtrToStructure(licPoolUsagePtr, typeof(LicPoolUsage_pvt));
