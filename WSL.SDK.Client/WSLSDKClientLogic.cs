@@ -1419,6 +1419,7 @@ namespace WSL.SDK.Client
                                         WSLTrace.TraceErr("Parsing failed for {0}", expDate);
                                     }
                                 }
+                                licUsage.LicPool.ExpirationDates = licUsage.LicPool.ExpirationDates[..expIndex];
 
                                 // linked list UsageSample
                                 List<UsageSample> licSampleUsagelst = new List<UsageSample>();
