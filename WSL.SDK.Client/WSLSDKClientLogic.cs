@@ -1361,6 +1361,11 @@ namespace WSL.SDK.Client
 
                         stat = NativeCalls.WSLGetHistoricalUsage(objPtr, starttime, endtime, pProductPvtArray, noOfProducts,
                                                         historicalUsageReq.SubscriptionAdvantageDate, out historicalUsagePvtPtr);
+                        for (i = 0; i < noOfProducts; i++)
+                        {
+                            Marshal.DestroyStructure(new IntPtr(pProductPvtArray.ToInt64() + i * size), typeof(Product_pvt));
+                        }
+                        Marshal.FreeHGlobal(pProductPvtArray);
                         if (stat == STATUS.OK && historicalUsagePvtPtr != IntPtr.Zero)
                         {
                             historicalUsage = new HistoricalUsage();
