@@ -66,7 +66,7 @@ namespace WSL.SDK.Client
         public static extern STATUS WSLListEntitlements(IntPtr obj, string lacCode, out IntPtr Entitlements, out IntPtr sessionId);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLFreeEntitlements@@YAXPAVWSLServiceClient@@@Z", CharSet = CharSet.Unicode)]
-        public static extern STATUS WSLFreeEntitlements(IntPtr obj);
+        public static extern void WSLFreeEntitlements(IntPtr obj);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLAllocateEntitlement@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_WH1@Z", CharSet = CharSet.Unicode)]
         public static extern STATUS WSLAllocateEntitlement(IntPtr obj, string entitlement_id, int count, string session_id);
@@ -105,7 +105,7 @@ namespace WSL.SDK.Client
         public static extern STATUS WSLGetLicFulfillments(IntPtr obj, out IntPtr fulfillments, out IntPtr info);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLFreeLicFulfillments@@YAXPAVWSLServiceClient@@@Z", CharSet = CharSet.Unicode)]
-        public static extern STATUS WSLFreeLicFulfillments(IntPtr obj);
+        public static extern void WSLFreeLicFulfillments(IntPtr obj);
 
         [DllImport("wslnativeclient.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "?WSLInstallLicRenewals@@YA?AW4WSL_STATUS@@PAVWSLServiceClient@@PB_W@Z", CharSet = CharSet.Unicode)]
         public static extern STATUS WSLInstallLicRenewals(IntPtr obj, string fulfillment_id);

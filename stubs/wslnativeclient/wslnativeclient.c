@@ -925,10 +925,9 @@ int WSLListEntitlements(Client *client, const wch *lac_code, Entitlement **list,
     return status;
 }
 
-int WSLFreeEntitlements(Client *client)
+void WSLFreeEntitlements(Client *client)
 {
     client_free(client, MEM_ENTITLEMENTS);
-    return OK;
 }
 
 int WSLAllocateEntitlement(Client *client, const wch *entitlement_id, int count, const wch *session_id)
@@ -1006,10 +1005,9 @@ int WSLGetLicFulfillments(Client *client, Fulfillment **list, wch **info)
     return *list ? OK : NO_FULFILLMENTS;
 }
 
-int WSLFreeLicFulfillments(Client *client)
+void WSLFreeLicFulfillments(Client *client)
 {
     client_free(client, MEM_FULFILLMENTS);
-    return OK;
 }
 
 /* installs a waiting renewal: it leaves the waiting list */
