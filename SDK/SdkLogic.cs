@@ -1229,7 +1229,7 @@ namespace Obrotro.Licensing.Admin.SDK
 
         private static WSL.LOCALE GetLocale(string locale)
         {
-            switch (locale.ToUpper())
+            switch (locale.ToUpper().StartsWith("ZH") ? locale.ToUpper() : locale.PadRight(2).Substring(0, 2).ToUpper())
             {
                 case "ES":
                     return WSL.LOCALE.LOCALE_ES;
