@@ -92,8 +92,9 @@ namespace Obrotro.Licensing.Admin.Cmdlets
 
                 return ReturnRecord.CreateRecord(sdkStatus);
             }
-            catch (Exception)
+            catch (Exception ex) when (!(ex is PipelineStoppedException))
             {
+                VerboseWriter(String.Format(CultureInfo.InvariantCulture, "New-LicAdministrator: Failed {0}", ex));
                 return ReturnRecord.CreateRecord(LicensingAdminStatus.UnknownError);
             }
         }
